@@ -8,10 +8,6 @@ using System.Security;
 internal static partial class Module1
 {
 
-	[SuppressUnmanagedCodeSecurity]
-	[DllImport("msvcrt.dll", CallingConvention = CallingConvention.Cdecl, SetLastError = true), MethodImpl(MethodImplOptions.Unmanaged)]
-	public unsafe static extern double asin(double p0);
-
 	internal unsafe static SShaderConstant* AssignShaderConstant(SShaderConstant* constant, CPlane* rRHS)
 	{
 		*(float*)constant = *(float*)rRHS;
@@ -480,7 +476,7 @@ internal static partial class Module1
 	internal unsafe static bool IsTranslucent(CPrimitiveGroup* group)
 	{
 		int translucent;
-		if (!(0.9399999976158142 > *(float*)((ulong)group + 32u)) && !Module1.bfo(*(int*)((ulong)group + 16u) + 220u, *(ushort*)((ulong)group + 88u)))
+		if (!(0.9399999976158142 > *(float*)((ulong)group + 32u)) && !Module1.IsTextureTranslucent((CTextureManager*)(*(int*)((ulong)group + 16u) + 220u), *(ushort*)((ulong)group + 88u)))
 		{
 			translucent = 0;
 		}
@@ -1015,11 +1011,6 @@ internal static partial class Module1
 		*(float*)((ulong)pOut + 4u) = (float)((((double)(uint)(*((byte*)bottomRight + 1)) * (double)X + (uint)(*((byte*)bottomLeft + 1)) * inverseX) * (double)Y + ((double)(uint)(*((byte*)topRight + 1)) * (double)X + (uint)(*((byte*)topLeft + 1)) * inverseX) * inverseY) * 0.003921568859368563);
 		*(float*)((ulong)pOut + 8u) = (float)((((double)(uint)(*((byte*)bottomRight + 0)) * (double)X + (uint)(*((byte*)bottomLeft + 0)) * inverseX) * (double)Y + ((double)(uint)(*((byte*)topRight + 0)) * (double)X + (uint)(*((byte*)topLeft + 0)) * inverseX) * inverseY) * 0.003921568859368563);
 		*(float*)((ulong)pOut + 12u) = (float)((((double)(uint)(*((byte*)bottomRight + 3)) * (double)X + (uint)(*((byte*)bottomLeft + 3)) * inverseX) * (double)Y + ((double)(uint)(*((byte*)topRight + 3)) * (double)X + (uint)(*((byte*)topLeft + 3)) * inverseX) * inverseY) * 0.003921568859368563);
-	}
-
-	internal unsafe static float GetLightRange(CLightSource* light)
-	{
-		return *(float*)((ulong)light + 120u);
 	}
 
 	internal unsafe static float GetLightInnerCone(CLightSource* light)

@@ -654,7 +654,7 @@ internal partial class Module1
 		uint num = (uint)(*(int*)((byte*)A_0 + 8));
 		if (num != 0U)
 		{
-			fclose(num);
+			fclose((_iobuf*)num);
 		}
 	}
 
@@ -668,7 +668,7 @@ internal partial class Module1
 		uint num = (uint)(*(int*)((byte*)A_0 + 8));
 		if (num != 0U)
 		{
-			fclose(num);
+			fclose((_iobuf*)num);
 		}
 	}
 
@@ -715,7 +715,7 @@ internal partial class Module1
 	{
 		if (iTexture != *(ushort*)((byte*)A_0 + (int)(Stage * 2U) + 82))
 		{
-			ReleaseTexture(*(int*)((byte*)A_0 + 8) + 220, *(ushort*)((byte*)A_0 + (int)(Stage * 2U) + 164));
+			ReleaseTexture((CTextureManager*)(*(int*)((byte*)A_0 + 8) + 220), *(ushort*)((byte*)A_0 + (int)(Stage * 2U) + 164));
 			*(short*)((byte*)A_0 + (int)(Stage * 2U) + 164) = 2000;
 		}
 		if (Release)
@@ -788,7 +788,7 @@ internal partial class Module1
 				{
 					break;
 				}
-				uint num3 = ((*(sbyte*)((byte*)A_0 + 5) != 0 || IsTextureTranslucent(*(int*)((byte*)A_0 + 8) + 220, *texture)) ? 1U : 0U);
+				uint num3 = ((*(sbyte*)((byte*)A_0 + 5) != 0 || IsTextureTranslucent((CTextureManager*)(*(int*)((byte*)A_0 + 8) + 220), *texture)) ? 1U : 0U);
 				*(sbyte*)((byte*)A_0 + 5) = (sbyte)num3;
 				num2 += 1U;
 				texture++;
@@ -849,10 +849,149 @@ internal partial class Module1
 
 	internal unsafe static void ResetVegetationWindow(CVegetationCreator* A_0)
 	{
-		DestroyWindow(*(int*)((byte*)A_0 + 65268));
+		DestroyWindow((HWND__*)(*(int*)((byte*)A_0 + 65268)));
 		*(int*)((byte*)A_0 + 65268) = 0;
 		ReleaseUltimate3D((CUltimate3D*)A_0);
 		*(sbyte*)((byte*)A_0 + 65272) = 1;
+	}
+
+	internal unsafe static CVegetationCreator* CreateVegetationCreator(HWND__* hWnd)
+	{
+		CVegetationCreator* creator = (CVegetationCreator*)@new((uint)sizeof(CVegetationCreator));
+		byte* creatorData = (byte*)creator;
+		InitializeUltimate3D((CUltimate3D*)creator, hWnd);
+		*(int*)(creatorData + 65268) = (int)hWnd;
+		*(sbyte*)(creatorData + 65272) = 0;
+		SColor32Bit background;
+		SetBackgroundColor((CUltimate3D*)creator, *SetColor32Bit(&background, 100, 149, 237, 255));
+		byte* material = creatorData + 60500;
+		*(int*)(material + 8) = *(int*)(creatorData + 4);
+		ushort* textures = (ushort*)(material + 82);
+		ushort* releasedTextures = (ushort*)(material + 164);
+		for (int stage = 0; stage < 8; stage++)
+		{
+			textures[stage] = 2000;
+			releasedTextures[stage] = 2000;
+		}
+		*(float*)(creatorData + 60492) = 0.7853982f;
+		*(float*)(creatorData + 60496) = 100f;
+		return creator;
+	}
+
+	internal unsafe static void RenderVegetationCreator(CVegetationCreator* A_0)
+	{
+		byte* creatorData = (byte*)A_0;
+		tagPOINT cursor;
+		GetCursorPos(&cursor);
+		tagPOINT* storedCursor = (tagPOINT*)(creatorData + 65304);
+		float* yaw = (float*)(creatorData + 60488);
+		float* pitch = (float*)(creatorData + 60492);
+		float* distance = (float*)(creatorData + 60496);
+		if (*(creatorData + 65300 + (int)U3D_MOUSE_BUTTON.U3D_LEFT_BUTTON) != 0)
+		{
+			*yaw += (cursor.x - storedCursor->x) * 0.01f;
+			*pitch = Math.Min(1.5707964f, Math.Max(0f, *pitch + (cursor.y - storedCursor->y) * 0.01f));
+		}
+		if (*(creatorData + 65300 + (int)U3D_MOUSE_BUTTON.U3D_RIGHT_BUTTON) != 0)
+		{
+			*distance *= (float)Math.Exp((cursor.y - storedCursor->y) * 0.01);
+		}
+		*storedCursor = cursor;
+		CMatrix4x4 transformation;
+		SetRotationYawPitchRoll(&transformation, *yaw, *pitch, 0f);
+		float* axes = (float*)&transformation;
+		float* centre = (float*)(creatorData + 60476);
+		SetTranslation(&transformation, centre[0] - axes[8] * *distance, centre[1] - axes[9] * *distance, centre[2] - axes[10] * *distance);
+		CCamera* camera = (CCamera*)(*(int*)(creatorData + 8));
+		SetCameraTransform(camera, &transformation);
+		SetPerspectiveFov(GetProjectionMatrix(camera), 0.7853982f, GetAspectRatio(camera), *distance * 0.01f, *distance * 10f);
+		RenderUltimate3D((CUltimate3D*)A_0, (C3DVector*)(*(int*)(creatorData + 60460)), *(uint*)(creatorData + 60464), (CMaterial*)(creatorData + 60500), *(float*)(creatorData + 60468), *(float*)(creatorData + 60472));
+	}
+
+	internal unsafe static void CreateTerrainWithVegetation(CVegetationCreator* A_0, sbyte* HeightMap, float TerrainHeight, float TileSize, ushort TileCountX, ushort TileCountY, [MarshalAs(UnmanagedType.U1)] bool BushesEnabled, uint nBush, sbyte* BushThicknessMap, sbyte* BushTexture, float BushWidth, float BushHeight, SColor32Bit Diffuse, SColor32Bit Emissive)
+	{
+		byte* creatorData = (byte*)A_0;
+		RemoveTerrain((CUltimate3D*)A_0, 0);
+		ReleaseVegetation(A_0);
+		if (!CreateTerrain((CUltimate3D*)A_0, 0, HeightMap, TerrainHeight, TileSize, TileCountX, TileCountY))
+		{
+			ReportUnreadableFile(A_0, "height map", HeightMap);
+			return;
+		}
+		float extentX = TileCountX * TileSize;
+		float extentZ = TileCountY * TileSize;
+		SetVectorComponents((C3DVector*)(creatorData + 60476), extentX * 0.5f, TerrainHeight * 0.5f, extentZ * 0.5f);
+		*(float*)(creatorData + 60488) = 0f;
+		*(float*)(creatorData + 60492) = 0.7853982f;
+		*(float*)(creatorData + 60496) = (float)(Math.Sqrt(extentX * extentX + extentZ * extentZ + TerrainHeight * TerrainHeight) * 0.5 / Math.Sin(0.39269908));
+		if (!BushesEnabled)
+		{
+			return;
+		}
+		CTextureManager* textureManager = GetTextureManager((CUltimate3D*)A_0);
+		ushort thicknessMap = LoadTexture(textureManager, BushThicknessMap);
+		if (thicknessMap == 2000)
+		{
+			ReportUnreadableFile(A_0, "bush thickness map", BushThicknessMap);
+			return;
+		}
+		ushort bushTexture = LoadTexture(textureManager, BushTexture);
+		if (bushTexture == 2000)
+		{
+			ReleaseTexture(textureManager, thicknessMap);
+			ReportUnreadableFile(A_0, "bush texture", BushTexture);
+			return;
+		}
+		CMaterial* material = (CMaterial*)(creatorData + 60500);
+		_D3DMATERIAL8* d3dMaterial = GetD3DMaterial(material);
+		ToColorValue(&Diffuse, (_D3DCOLORVALUE*)d3dMaterial);
+		ToColorValue(&Emissive, (_D3DCOLORVALUE*)((byte*)d3dMaterial + 48));
+		SetMaterialTexture(material, 0, bushTexture, true);
+		*(float*)(creatorData + 60468) = BushWidth;
+		*(float*)(creatorData + 60472) = BushHeight;
+		PlaceBushes(A_0, GetTexture(textureManager, thicknessMap), nBush, extentX, extentZ);
+		ReleaseTexture(textureManager, thicknessMap);
+	}
+
+	internal unsafe static void PlaceBushes(CVegetationCreator* A_0, CTexture* pThicknessMap, uint nBush, float ExtentX, float ExtentZ)
+	{
+		byte* creatorData = (byte*)A_0;
+		byte* mapData = (byte*)pThicknessMap;
+		CTerrain* terrain = GetTerrainByIndex((CUltimate3D*)A_0, 0);
+		C3DVector* bushes = (C3DVector*)AllocateBuffer(nBush * 12);
+		*(int*)(creatorData + 60460) = (int)bushes;
+		Random random = new Random();
+		uint placed = 0;
+		for (ulong draw = 0; placed < nBush && draw < nBush * 50UL; draw++)
+		{
+			float u = (float)random.NextDouble();
+			float v = (float)random.NextDouble();
+			SColor128Bit thickness;
+			SampleTexture(&thickness, (SColor32Bit*)(*(int*)mapData), *(ushort*)(mapData + 4), *(ushort*)(mapData + 6), u, v);
+			if (random.NextDouble() < GetColorChannel(&thickness, U3D_COLOR_CHANNEL.U3D_RGB_MEAN))
+			{
+				SetVectorComponents(bushes + placed, u * ExtentX, GetTerrainHeight(terrain, u * ExtentX, v * ExtentZ), v * ExtentZ);
+				placed++;
+			}
+		}
+		*(uint*)(creatorData + 60464) = placed;
+	}
+
+	internal unsafe static void ReleaseVegetation(CVegetationCreator* A_0)
+	{
+		byte* creatorData = (byte*)A_0;
+		SetMaterialTexture((CMaterial*)(creatorData + 60500), 0, 2000, false);
+		ReleaseVectorArray((C3DVector**)(creatorData + 60460));
+		*(uint*)(creatorData + 60464) = 0;
+	}
+
+	internal unsafe static void ReportUnreadableFile(CVegetationCreator* A_0, string What, sbyte* File)
+	{
+		sbyte* text = ToNativeString("The " + What + " file \"" + FromNativeString(File) + "\" can't be read.");
+		sbyte* caption = ToNativeString("Vegetation Creator");
+		MessageBox((HWND__*)(*(int*)((byte*)A_0 + 65268)), text, caption, 16U);
+		ReleaseStringArray(&text);
+		ReleaseStringArray(&caption);
 	}
 
 	internal unsafe static int WindowProc(HWND__* hWnd, uint Message, uint wParam, int lParam)
@@ -965,7 +1104,7 @@ internal partial class Module1
 	}
 
 	[STAThread]
-	internal static int main(string[] args)
+	internal static int Main(string[] args)
 	{
 		Application.EnableVisualStyles();
 		Application.SetCompatibleTextRenderingDefault(false);
@@ -982,4 +1121,13 @@ internal partial class Module1
 	{
 		return (float)Math.Tan((double)_X);
 	}
+}
+
+// The vegetation creator starts with its CUltimate3D. Its own fields: +60460 C3DVector* bushes,
+// +60464 bush count, +60468 bush width, +60472 bush height, +60476 C3DVector the camera looks at,
+// +60488 camera yaw, +60492 pitch, +60496 distance, +60500 CMaterial of the bushes, +65268 HWND,
+// +65272 released flag, +65300 mouse button states, +65304 tagPOINT cursor position.
+[StructLayout(LayoutKind.Sequential, Size = 65312)]
+internal struct CVegetationCreator
+{
 }

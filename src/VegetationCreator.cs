@@ -6,7 +6,7 @@ using System.Security;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 
-internal sealed partial class Module1
+internal partial class Module1
 {
     internal static unsafe CMatrix4x4* CopyFromD3DMatrix(CMatrix4x4* matrix, _D3DMATRIX* rRHS)
     {

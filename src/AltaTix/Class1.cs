@@ -602,14 +602,14 @@ internal partial class Module1 {
 	internal static unsafe void DestroyVertexShaderConstants(SVertexShaderConstants** rpPointer) {
 		uint pointer = (uint)(*(int*)rpPointer);
 		if (pointer != 0) {
-			delete(pointer);
+			delete((void*)pointer);
 			*(int*)rpPointer = 0;
 		}
 	}
 	internal static unsafe void DestroyVSDeclaration(SVSDeclaration** rpPointer) {
 		uint pointer = (uint)(*(int*)rpPointer);
 		if (pointer != 0) {
-			delete(pointer);
+			delete((void*)pointer);
 			*(int*)rpPointer = 0;
 		}
 	}
@@ -644,13 +644,13 @@ internal partial class Module1 {
 		ushort* textures = (ushort*)(materialData + 164);
 		uint remaining = 8;
 		do {
-			cci(*(int*)(materialData + 8) + 220, *textures);
+			ReleaseTexture((CTextureManager*)(*(int*)(materialData + 8) + 220), *textures);
 			textures++;
 			remaining--;
 		} while (remaining > 0);
 		uint pointer = (uint)(*(int*)(materialData + 180));
 		if (pointer != 0) {
-			delete(pointer);
+			delete((void*)pointer);
 			*(int*)(materialData + 180) = 0;
 		}
 	}
@@ -658,14 +658,14 @@ internal partial class Module1 {
 		byte* materialData = (byte*)material;
 		uint pointer = (uint)(*(int*)(materialData + 180));
 		if (pointer != 0) {
-			delete(pointer);
+			delete((void*)pointer);
 			*(int*)(materialData + 180) = 0;
 		}
 	}
 	internal static unsafe void DestroyEffect(CEffect** rpPointer) {
 		uint pointer = (uint)(*(int*)rpPointer);
 		if (pointer != 0) {
-			delete(pointer);
+			delete((void*)pointer);
 			*(int*)rpPointer = 0;
 		}
 	}

@@ -6,11 +6,6 @@ using Microsoft.VisualC;
 
 internal partial class Module1
 {
-  [DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true, EntryPoint = "(null)")]
-  [MethodImpl(MethodImplOptions.Unmanaged)]
-  [SuppressUnmanagedCodeSecurity]
-  public static extern unsafe double atan2(double p0, double p1);
-
   [return: MarshalAs(UnmanagedType.U1)]
   internal unsafe static bool HasBytesRemaining(CU3DFile* ptr, uint nBytes)
   {
@@ -511,7 +506,7 @@ internal partial class Module1
 
   internal unsafe static _D3DTEXTUREOP GetTextureOp(CMaterial* p, ushort iStage)
   {
-    return (_D3DTEXTUREOP) *(int*)((IntPtr)p + (int)iStage * 4 + 100);
+    return (_D3DTEXTUREOP) (*(int*)((IntPtr)p + (int)iStage * 4 + 100));
   }
 
   internal unsafe static uint GetTextureArg(CMaterial* p, ushort iStage)

@@ -583,7 +583,7 @@ internal partial class Module1
         int mode = *(int*)file;
         if (mode == 2 || mode == 3)
         {
-            fseek(*(int*)((ulong)file + 8UL), (int)NewFilePointer, 0);
+            fseek((_iobuf*)(*(int*)((ulong)file + 8UL)), (int)NewFilePointer, 0);
         }
         *(int*)((ulong)file + 20UL) = (int)NewFilePointer;
         return true;
@@ -599,7 +599,7 @@ internal partial class Module1
             int mode = *(int*)file;
             if (mode == 2 || mode == 3)
             {
-                fclose(*(int*)((ulong)file + 8UL));
+                fclose((_iobuf*)(*(int*)((ulong)file + 8UL)));
             }
             else
             {
