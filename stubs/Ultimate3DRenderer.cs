@@ -136,7 +136,7 @@ internal static unsafe partial class Module1
         }
         Array.Sort(order, 0, count, Comparer<int>.Create((a, b) => depths[b].CompareTo(depths[a])));
         graphics.InterpolationMode = InterpolationMode.NearestNeighbor;
-        using (Bitmap tinted = TintTexture(texture, (float*)((byte*)GetD3DMaterial(material)), (float*)((byte*)GetD3DMaterial(material) + 48)))
+        using (Bitmap tinted = TintTexture(texture, (float*)GetD3DMaterial(material), (float*)((byte*)GetD3DMaterial(material) + 48)))
         {
             for (int i = 0; i < count; i++)
             {
