@@ -53,17 +53,14 @@ internal static unsafe partial class Module1
 
     static bool ProjectPoint(CCamera* camera, float x, float y, float z, int width, int height, out PointF point, out float depth)
     {
-        float* v = (float*)GetViewMatrix(camera);
+        C3DVector world, view;
+        TransformVector(&view, SetVectorComponents(&world, x, y, z), GetViewMatrix(camera));
+        float* eye = (float*)&view;
         float* p = (float*)GetProjectionMatrix(camera);
-        float* eye = stackalloc float[4];
-        for (int j = 0; j < 4; j++)
-        {
-            eye[j] = x * v[j] + y * v[4 + j] + z * v[8 + j] + v[12 + j];
-        }
-        float clipX = eye[0] * p[0] + eye[1] * p[4] + eye[2] * p[8] + eye[3] * p[12];
-        float clipY = eye[0] * p[1] + eye[1] * p[5] + eye[2] * p[9] + eye[3] * p[13];
-        float clipZ = eye[0] * p[2] + eye[1] * p[6] + eye[2] * p[10] + eye[3] * p[14];
-        depth = eye[0] * p[3] + eye[1] * p[7] + eye[2] * p[11] + eye[3] * p[15];
+        float clipX = eye[0] * p[0] + eye[1] * p[4] + eye[2] * p[8] + p[12];
+        float clipY = eye[0] * p[1] + eye[1] * p[5] + eye[2] * p[9] + p[13];
+        float clipZ = eye[0] * p[2] + eye[1] * p[6] + eye[2] * p[10] + p[14];
+        depth = eye[0] * p[3] + eye[1] * p[7] + eye[2] * p[11] + p[15];
         point = new PointF((clipX / depth + 1f) * 0.5f * width, (1f - clipY / depth) * 0.5f * height);
         return depth > 1e-6f && clipZ >= 0f;
     }
