@@ -34,10 +34,6 @@ internal static unsafe partial class Module1
     internal static void ReleaseUltimate3D(CUltimate3D* engine)
     {
         byte* global = (byte*)*(int*)((byte*)engine + 4);
-        if (global == null)
-        {
-            return;
-        }
         for (ushort terrain = 0; terrain < 100; terrain++)
         {
             RemoveTerrain(engine, terrain);
