@@ -53,7 +53,7 @@ internal static partial class Module1
 		if (1f > InterpolationTime)
 		{
 			*(float*)((ulong)obj + 368u) = 0f;
-			*(float*)((ulong)obj + 284u) = *(float*)((ulong)obj + 372u);
+			*(float*)((ulong)obj + 284u) = DestinationFrame;
 			if (*(ushort*)((ulong)obj + 152u) == 0)
 			{
 			}
@@ -160,8 +160,8 @@ internal static partial class Module1
 
 	internal unsafe static void SetRotationRange(CParticleSystem* particleSystem, float MinInitialRotation, float MaxInitialRotation, float MinRotationChange, float MaxRotationChange)
 	{
-		*(float*)((ulong)particleSystem + 228u) = MaxInitialRotation;
-		*(float*)((ulong)particleSystem + 232u) = MinInitialRotation;
+		*(float*)((ulong)particleSystem + 228u) = MinInitialRotation;
+		*(float*)((ulong)particleSystem + 232u) = MaxInitialRotation;
 		*(float*)((ulong)particleSystem + 236u) = MinRotationChange;
 		*(float*)((ulong)particleSystem + 240u) = MaxRotationChange;
 	}

@@ -748,7 +748,7 @@ internal partial class Module1
 				*(int*)((byte*)A_0 + 100) = 3;
 			}
 			ushort num = *(ushort*)((byte*)A_0 + 80);
-			if (2001 == num)
+			if (Stage + 1 == num)
 			{
 				*(short*)((byte*)A_0 + 80) = (short)(num - 1);
 			}
@@ -859,6 +859,10 @@ internal partial class Module1
 	{
 		CVegetationCreator* creator = (CVegetationCreator*)@new((uint)sizeof(CVegetationCreator));
 		byte* creatorData = (byte*)creator;
+		for (int offset = 60460; offset < sizeof(CVegetationCreator); offset++)
+		{
+			creatorData[offset] = 0;
+		}
 		InitializeUltimate3D((CUltimate3D*)creator, hWnd);
 		*(int*)(creatorData + 65268) = (int)hWnd;
 		*(sbyte*)(creatorData + 65272) = 0;

@@ -659,7 +659,7 @@ internal partial class Module1
             sbyte other = *String;
             if (other == 0)
             {
-                return true;
+                return false;
             }
             if (current != other)
             {

@@ -725,6 +725,7 @@ namespace VegetationCreator
             {
                 FHelpBoy.ShowDialog();
             }
+            e.Cancel = true;
         }
     }
 }
