@@ -25,7 +25,7 @@ internal static partial class Module1
 		}
 		else
 		{
-			Module1.bky(texture);
+			Module1.DestroyMaterialEffect(texture);
 		}
 	}
 
@@ -72,7 +72,7 @@ internal static partial class Module1
 				*(float*)((ulong)obj + 368u) = InterpolationTime;
 				*(float*)((ulong)obj + 372u) = DestinationFrame;
 				*(float*)((ulong)obj + 284u) = 0f;
-				Module1.bip((CBone*)(*(ushort*)((ulong)obj + 154u) * 208 + *(int*)((ulong)obj + 148u)), DestinationFrame);
+				Module1.StartBoneAnimation((CBone*)(*(ushort*)((ulong)obj + 154u) * 208 + *(int*)((ulong)obj + 148u)), DestinationFrame);
 			}
 		}
 	}
@@ -616,7 +616,7 @@ internal static partial class Module1
 
 	internal unsafe static ushort CreateWall(CPrimitiveManager* manager, C3DVector* rWallExpansion, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd)
 	{
-		ushort index = Module1.bxc(manager);
+		ushort index = Module1.FindFreePrimitiveSlot(manager);
 		CPrimitive* memory = (CPrimitive*)Module1.@new(268u);
 		bool constructed = false;
 		CPrimitive* primitive;
@@ -628,7 +628,7 @@ internal static partial class Module1
 			}
 			else
 			{
-				primitive = Module1.bwa(memory, rWallExpansion, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
+				primitive = Module1.ConstructPrimitive(memory, rWallExpansion, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
 			}
 			constructed = true;
 		}
@@ -640,13 +640,13 @@ internal static partial class Module1
 			}
 		}
 		*(int*)((ulong)index * 4u + (ulong)manager + 8u) = (int)primitive;
-		Module1.bxy(manager, index);
+		Module1.AddToRenderGroup(manager, index);
 		return index;
 	}
 
 	internal unsafe static ushort CreateFloor(CPrimitiveManager* manager, C2DVector* rFloorExpansion, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd)
 	{
-		ushort index = Module1.bxc(manager);
+		ushort index = Module1.FindFreePrimitiveSlot(manager);
 		CPrimitive* memory = (CPrimitive*)Module1.@new(268u);
 		bool constructed = false;
 		CPrimitive* primitive;
@@ -658,7 +658,7 @@ internal static partial class Module1
 			}
 			else
 			{
-				primitive = Module1.bwa(memory, rFloorExpansion, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
+				primitive = Module1.ConstructPrimitive(memory, rFloorExpansion, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
 			}
 			constructed = true;
 		}
@@ -670,13 +670,13 @@ internal static partial class Module1
 			}
 		}
 		*(int*)((ulong)index * 4u + (ulong)manager + 8u) = (int)primitive;
-		Module1.bxy(manager, index);
+		Module1.AddToRenderGroup(manager, index);
 		return index;
 	}
 
 	internal unsafe static ushort CreateCube(CPrimitiveManager* manager, C3DVector* rCubeDimensions, C3DVector* rCubeOrigin, ushort nUSubdivision, ushort nVSubdivision, ushort nWSubdivision, ushort iTexture, C3DVector TexCoordOrigin, C3DVector TexCoordEnd, [MarshalAs(UnmanagedType.U1)] bool TextureSidesIndividually)
 	{
-		ushort index = Module1.bxc(manager);
+		ushort index = Module1.FindFreePrimitiveSlot(manager);
 		CPrimitive* memory = (CPrimitive*)Module1.@new(268u);
 		bool constructed = false;
 		CPrimitive* primitive;
@@ -688,7 +688,7 @@ internal static partial class Module1
 			}
 			else
 			{
-				primitive = Module1.bwa(memory, rCubeDimensions, rCubeOrigin, nUSubdivision, nVSubdivision, nWSubdivision, iTexture, TexCoordOrigin, TexCoordEnd, TextureSidesIndividually);
+				primitive = Module1.ConstructPrimitive(memory, rCubeDimensions, rCubeOrigin, nUSubdivision, nVSubdivision, nWSubdivision, iTexture, TexCoordOrigin, TexCoordEnd, TextureSidesIndividually);
 			}
 			constructed = true;
 		}
@@ -700,13 +700,13 @@ internal static partial class Module1
 			}
 		}
 		*(int*)((ulong)index * 4u + (ulong)manager + 8u) = (int)primitive;
-		Module1.bxy(manager, index);
+		Module1.AddToRenderGroup(manager, index);
 		return index;
 	}
 
 	internal unsafe static ushort CreateBillboard(CPrimitiveManager* manager, C2DVector* rBillboardExpansion, float OriginOffsetU, float OriginOffsetV, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd)
 	{
-		ushort index = Module1.bxc(manager);
+		ushort index = Module1.FindFreePrimitiveSlot(manager);
 		CPrimitive* memory = (CPrimitive*)Module1.@new(268u);
 		bool constructed = false;
 		CPrimitive* primitive;
@@ -718,7 +718,7 @@ internal static partial class Module1
 			}
 			else
 			{
-				primitive = Module1.bwa(memory, rBillboardExpansion, OriginOffsetU, OriginOffsetV, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
+				primitive = Module1.ConstructPrimitive(memory, rBillboardExpansion, OriginOffsetU, OriginOffsetV, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
 			}
 			constructed = true;
 		}
@@ -730,13 +730,13 @@ internal static partial class Module1
 			}
 		}
 		*(int*)((ulong)index * 4u + (ulong)manager + 8u) = (int)primitive;
-		Module1.bxy(manager, index);
+		Module1.AddToRenderGroup(manager, index);
 		return index;
 	}
 
 	internal unsafe static ushort CreateCustomPrimitive(CPrimitiveManager* manager, ushort nVertex, C3DVector* pVertexPosition, C2DVector* pVertexTexCoord)
 	{
-		ushort index = Module1.bxc(manager);
+		ushort index = Module1.FindFreePrimitiveSlot(manager);
 		CPrimitive* memory = (CPrimitive*)Module1.@new(268u);
 		bool constructed = false;
 		CPrimitive* primitive;
@@ -748,7 +748,7 @@ internal static partial class Module1
 			}
 			else
 			{
-				primitive = Module1.bwa(memory, nVertex, pVertexPosition, pVertexTexCoord);
+				primitive = Module1.ConstructPrimitive(memory, nVertex, pVertexPosition, pVertexTexCoord);
 			}
 			constructed = true;
 		}
@@ -760,7 +760,7 @@ internal static partial class Module1
 			}
 		}
 		*(int*)((ulong)index * 4u + (ulong)manager + 8u) = (int)primitive;
-		Module1.bxy(manager, index);
+		Module1.AddToRenderGroup(manager, index);
 		return index;
 	}
 
@@ -771,13 +771,13 @@ internal static partial class Module1
 		}
 		else
 		{
-			Module1.bxy(manager, iPrimitive);
+			Module1.AddToRenderGroup(manager, iPrimitive);
 		}
 	}
 
 	internal unsafe static void DeletePrimitive(CPrimitiveManager* manager, ushort iPrimitive)
 	{
-		Module1.bxw(manager, iPrimitive);
+		Module1.RemoveFromRenderGroup(manager, iPrimitive);
 		int* slot = (int*)((ulong)iPrimitive * 4u + (ulong)manager + 8u);
 		Module1.DeletePrimitivePointer((CPrimitive**)slot);
 	}

@@ -21,7 +21,7 @@ static unsafe partial class Module1 {
     [FixedAddressValueType]
     internal static uint __exit_list_size_app_domain;
     [FixedAddressValueType]
-    internal static RuntimeSupport.aa ProgressOwner;
+    internal static RuntimeSupport.ProgressOwner ProgressOwner;
     [FixedAddressValueType]
     internal static delegate*<void>* __onexitbegin_app_domain;
     [FixedAddressValueType]

@@ -116,7 +116,7 @@ internal partial class Module1
         if (objectAddress != 0u)
         {
             CObject* firstObject = (CObject*)(void*)(ulong)objectAddress;
-            bst(firstObject);
+            DestroyObject(firstObject);
             Module1.delete((void*)firstObject);
             *(int*)((ulong)background + 12UL) = 0;
         }
@@ -124,7 +124,7 @@ internal partial class Module1
         if (objectAddress != 0u)
         {
             CObject* secondObject = (CObject*)(void*)(ulong)objectAddress;
-            bst(secondObject);
+            DestroyObject(secondObject);
             Module1.delete((void*)secondObject);
             *(int*)((ulong)background + 16UL) = 0;
         }
@@ -132,7 +132,7 @@ internal partial class Module1
         if (lastObjectAddress != 0u)
         {
             CObject* thirdObject = (CObject*)(void*)(ulong)lastObjectAddress;
-            bst(thirdObject);
+            DestroyObject(thirdObject);
             Module1.delete((void*)thirdObject);
             *(int*)((ulong)background + 20UL) = 0;
         }
@@ -144,7 +144,7 @@ internal partial class Module1
         if (address != 0u)
         {
             CObject* obj = (CObject*)(void*)(ulong)address;
-            bst(obj);
+            DestroyObject(obj);
             Module1.delete((void*)obj);
             *(int*)rpPointer = 0;
         }
@@ -152,7 +152,7 @@ internal partial class Module1
 
     internal static unsafe void* DetachObject(CObject* obj, uint flags)
     {
-        bst(obj);
+        DestroyObject(obj);
         if ((flags & 1u) != 0u)
         {
             Module1.delete((void*)obj);

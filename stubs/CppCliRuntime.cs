@@ -16,7 +16,7 @@ namespace RuntimeSupport
         internal enum State { NotStarted }
     }
 
-    internal struct aa { }
+    internal struct ProgressOwner { }
 }
 
 internal static unsafe partial class Module1

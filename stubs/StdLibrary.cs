@@ -8,11 +8,11 @@ namespace std
     internal struct BasicString { }
     internal struct _Container_base { }
     internal struct _Iterator_base { }
-    internal struct cd { }
-    internal struct dr { }
-    internal struct ed { }
-    internal struct eh { }
-    internal struct um { }
+    internal struct DrawTextureParametersIterator { }
+    internal struct DrawTextureParametersVector { }
+    internal struct DrawTextureParametersConstIterator { }
+    internal struct PairHolder { }
+    internal struct AllocatorHolder { }
     internal struct forward_iterator_tag { }
     internal struct random_access_iterator_tag { }
     internal struct _Nonscalar_ptr_iterator_tag { }

@@ -129,7 +129,7 @@ internal static unsafe partial class Module1
     }
 
     // The terrain's destructor.
-    internal static void bzo(CTerrain* terrain)
+    internal static void DestroyTerrain(CTerrain* terrain)
     {
         ReleaseBuffer((void*)*(int*)terrain);
         *(int*)terrain = 0;
@@ -137,14 +137,14 @@ internal static unsafe partial class Module1
     }
 
     // The texture's destructor.
-    internal static void bzy(CTexture* texture)
+    internal static void DestroyTexture(CTexture* texture)
     {
         ReleaseBuffer((void*)*(int*)texture);
         *(int*)texture = 0;
     }
 
     // The texture manager's first initialisation.
-    internal static void ccb(CTextureManager* manager)
+    internal static void InitializeTextureManager(CTextureManager* manager)
     {
         for (int i = 0; i <= 2000; i++)
         {
@@ -154,10 +154,10 @@ internal static unsafe partial class Module1
     }
 
     // The device texture of a CTexture.
-    internal static IDirect3DBaseTexture8* bjp(uint texture) => (IDirect3DBaseTexture8*)*(int*)texture;
+    internal static IDirect3DBaseTexture8* GetDeviceTexture(uint texture) => (IDirect3DBaseTexture8*)*(int*)texture;
 
     // Inverts a matrix in place (Gauss-Jordan elimination with partial pivoting).
-    internal static void biz(CMatrix4x4* matrix)
+    internal static void InvertMatrix(CMatrix4x4* matrix)
     {
         float* m = (float*)matrix;
         double* a = stackalloc double[32];
@@ -216,12 +216,12 @@ internal static unsafe partial class Module1
     }
 
     // Moves a scene node to its room: the stand-in has no rooms.
-    internal static void bkc(CSceneNode* node, C3DVector* rPosition, int iRoom)
+    internal static void UpdateSceneNodeRoom(CSceneNode* node, C3DVector* rPosition, int iRoom)
     {
     }
 
     // The object's destructor: the stand-in loads no objects.
-    internal static void bst(CObject* obj)
+    internal static void DestroyObject(CObject* obj)
     {
     }
 
@@ -234,25 +234,25 @@ internal static unsafe partial class Module1
     }
 
     // Destroys a material's effect.
-    internal static void bky(uint effect) => delete((void*)effect);
+    internal static void DestroyMaterialEffect(uint effect) => delete((void*)effect);
 
     // Starts a bone animation: the stand-in animates nothing.
-    internal static void bip(CBone* bone, float DestinationFrame)
+    internal static void StartBoneAnimation(CBone* bone, float DestinationFrame)
     {
     }
 
     // Opens a file from the archive: the stand-in reads no archives.
-    internal static int brn(int archive, sbyte* File, sbyte* Password) => 0;
+    internal static int OpenArchiveFile(int archive, sbyte* File, sbyte* Password) => 0;
 
     // Writes to a U3D file opened on disk.
-    internal static bool cde(CU3DFile* file, void* data, uint nByte)
+    internal static bool WriteU3DFile(CU3DFile* file, void* data, uint nByte)
     {
         int mode = *(int*)file;
         return (mode == 2 || mode == 3) && fwrite(data, 1, nByte, (_iobuf*)*(int*)((byte*)file + 8)) == nByte;
     }
 
     // Reads an AN8 chunk: the stand-in does not parse AN8, it skips to the end of the file.
-    internal static bool cja(CAN8Loader* loader, sbyte* File)
+    internal static bool ReadAN8Chunk(CAN8Loader* loader, sbyte* File)
     {
         byte* file = (byte*)*(int*)((byte*)loader + 580);
         *(int*)(file + 20) = *(int*)(file + 12);
@@ -260,31 +260,31 @@ internal static unsafe partial class Module1
     }
 
     // Reads a 3DS chunk: the stand-in does not parse 3DS, it skips to the end of the file.
-    internal static bool cjd(C3DSLoader* loader, sbyte* File)
+    internal static bool Read3DSChunk(C3DSLoader* loader, sbyte* File)
     {
         fseek((_iobuf*)*(int*)((byte*)loader + 68), 0, 2);
         return false;
     }
 
     // The primitive constructors: a primitive with no geometry and an identity transformation.
-    internal static CPrimitive* bwa(CPrimitive* primitive, C3DVector* rWallExpansion, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd) => ConstructPrimitive(primitive);
+    internal static CPrimitive* ConstructPrimitive(CPrimitive* primitive, C3DVector* rWallExpansion, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd) => ResetPrimitive(primitive);
 
-    internal static CPrimitive* bwa(CPrimitive* primitive, C2DVector* rFloorExpansion, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd) => ConstructPrimitive(primitive);
+    internal static CPrimitive* ConstructPrimitive(CPrimitive* primitive, C2DVector* rFloorExpansion, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd) => ResetPrimitive(primitive);
 
-    internal static CPrimitive* bwa(CPrimitive* primitive, C3DVector* rCubeDimensions, C3DVector* rCubeOrigin, ushort nUSubdivision, ushort nVSubdivision, ushort nWSubdivision, ushort iTexture, C3DVector TexCoordOrigin, C3DVector TexCoordEnd, bool TextureSidesIndividually) => ConstructPrimitive(primitive);
+    internal static CPrimitive* ConstructPrimitive(CPrimitive* primitive, C3DVector* rCubeDimensions, C3DVector* rCubeOrigin, ushort nUSubdivision, ushort nVSubdivision, ushort nWSubdivision, ushort iTexture, C3DVector TexCoordOrigin, C3DVector TexCoordEnd, bool TextureSidesIndividually) => ResetPrimitive(primitive);
 
-    internal static CPrimitive* bwa(CPrimitive* primitive, C2DVector* rBillboardExpansion, float OriginOffsetU, float OriginOffsetV, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd) => ConstructPrimitive(primitive);
+    internal static CPrimitive* ConstructPrimitive(CPrimitive* primitive, C2DVector* rBillboardExpansion, float OriginOffsetU, float OriginOffsetV, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd) => ResetPrimitive(primitive);
 
-    internal static CPrimitive* bwa(CPrimitive* primitive, ushort nVertex, C3DVector* pVertexPosition, C2DVector* pVertexTexCoord) => ConstructPrimitive(primitive);
+    internal static CPrimitive* ConstructPrimitive(CPrimitive* primitive, ushort nVertex, C3DVector* pVertexPosition, C2DVector* pVertexTexCoord) => ResetPrimitive(primitive);
 
-    static CPrimitive* ConstructPrimitive(CPrimitive* primitive)
+    static CPrimitive* ResetPrimitive(CPrimitive* primitive)
     {
         SetIdentityMatrix((CMatrix4x4*)((byte*)primitive + 128));
         return primitive;
     }
 
     // The primitive manager's first free slot.
-    internal static ushort bxc(CPrimitiveManager* manager)
+    internal static ushort FindFreePrimitiveSlot(CPrimitiveManager* manager)
     {
         ushort index = 0;
         while (index < 24999 && *(int*)((byte*)manager + 8 + index * 4) != 0)
@@ -295,21 +295,21 @@ internal static unsafe partial class Module1
     }
 
     // Sorts a primitive into its render group: the stand-in groups nothing.
-    internal static void bxy(CPrimitiveManager* manager, ushort iPrimitive)
+    internal static void AddToRenderGroup(CPrimitiveManager* manager, ushort iPrimitive)
     {
     }
 
     // Takes a primitive out of its render group.
-    internal static void bxw(CPrimitiveManager* manager, ushort iPrimitive)
+    internal static void RemoveFromRenderGroup(CPrimitiveManager* manager, ushort iPrimitive)
     {
     }
 
     // The std::vector<SDrawTextureParameters> helpers: too long, allocate, copy-construct.
-    internal static void cba() => throw new InvalidOperationException("vector<T> too long");
+    internal static void ThrowVectorTooLong() => throw new InvalidOperationException("vector<T> too long");
 
-    internal static SDrawTextureParameters* cbc(std.StdCopyableC* allocator, uint count) => (SDrawTextureParameters*)@new(count * 56);
+    internal static SDrawTextureParameters* AllocateElements(std.DrawTextureParametersAllocator* allocator, uint count) => (SDrawTextureParameters*)@new(count * 56);
 
-    internal static void cad(SDrawTextureParameters* destination, SDrawTextureParameters* source)
+    internal static void ConstructElement(SDrawTextureParameters* destination, SDrawTextureParameters* source)
     {
         Buffer.MemoryCopy(source, destination, 56, 56);
     }

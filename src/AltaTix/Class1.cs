@@ -45,7 +45,7 @@ internal partial class Module1 {
 	internal static unsafe IDirect3DBaseTexture8* GetBaseTexture(CTextureManager* textureManager, uint Index) {
 		if (Index < 2001) {
 			uint texture = (uint)((int*)((byte*)textureManager + 8))[Index];
-			if (texture != 0) return bjp(texture);
+			if (texture != 0) return GetDeviceTexture(texture);
 		}
 		return null;
 	}
@@ -98,8 +98,8 @@ internal partial class Module1 {
 		*(float*)(cameraData + 4076) = 0f;
 		CMatrix4x4* inverse = (CMatrix4x4*)(cameraData + 4092);
 		CloneMatrix4x4(inverse, rTransformation);
-		biz(inverse);
-		bkc((CSceneNode*)camera, (C3DVector*)actualPosition, *(int*)(cameraData + 20));
+		InvertMatrix(inverse);
+		UpdateSceneNodeRoom((CSceneNode*)camera, (C3DVector*)actualPosition, *(int*)(cameraData + 20));
 	}
 	internal static unsafe void SetOrthographic(CCamera* camera, bool ProjectionIsOrthgonal, float OrthoWidth, float OrthoHeight) {
 		byte* cameraData = (byte*)camera;

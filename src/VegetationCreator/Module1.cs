@@ -21,7 +21,7 @@ internal partial class Module1
     *(int*)((IntPtr)pThis + 580) = (int)pFile;
     bool result;
     do
-      result = cja(pThis, File);
+      result = ReadAN8Chunk(pThis, File);
     while (HasBytesRemaining(pFile, 1U));
     return result;
   }
@@ -33,7 +33,7 @@ internal partial class Module1
     C3DSLoader* ptr = (C3DSLoader*)((IntPtr)pThis + 24);
     bool result;
     do
-      result = cjd(pThis, File);
+      result = Read3DSChunk(pThis, File);
     while (ftell(pFile) < *(int*)ptr);
     return result;
   }
@@ -585,12 +585,12 @@ internal partial class Module1
 
   internal unsafe static void WriteU3DHeader(SU3DHeader* p, CU3DFile* pFile)
   {
-    cde(pFile, p, 53U);
+    WriteU3DFile(pFile, p, 53U);
     ushort num = *(ushort*)((IntPtr)p + 25);
     if (num > 1)
     {
-      cde(pFile, (void*)*(int*)((IntPtr)p + 53), (uint)num * 4U - 4U);
-      cde(pFile, (void*)*(int*)((IntPtr)p + 57), (uint)*(ushort*)((IntPtr)p + 25) * 4U - 4U);
+      WriteU3DFile(pFile, (void*)*(int*)((IntPtr)p + 53), (uint)num * 4U - 4U);
+      WriteU3DFile(pFile, (void*)*(int*)((IntPtr)p + 57), (uint)*(ushort*)((IntPtr)p + 25) * 4U - 4U);
     }
   }
 

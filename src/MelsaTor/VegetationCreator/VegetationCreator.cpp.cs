@@ -81,14 +81,14 @@ internal partial class Module1
     {
         return vertex;
     }
-    internal static unsafe std.dr* ResetBuffer(std.dr* buffer)
+    internal static unsafe std.DrawTextureParametersVector* ResetBuffer(std.DrawTextureParametersVector* buffer)
     {
         *(int*)((ulong)buffer + 4UL) = 0;
         *(int*)((ulong)buffer + 8UL) = 0;
         *(int*)((ulong)buffer + 12UL) = 0;
         return buffer;
     }
-    internal static unsafe void ReleaseBuffer(std.dr* buffer)
+    internal static unsafe void ReleaseBuffer(std.DrawTextureParametersVector* buffer)
     {
         uint begin = (uint)*(int*)((ulong)buffer + 4UL);
         if (begin != 0u)
@@ -100,7 +100,7 @@ internal partial class Module1
         *(int*)((ulong)buffer + 8UL) = 0;
         *(int*)((ulong)buffer + 12UL) = 0;
     }
-    internal static unsafe std.cd* GetBufferBegin(std.dr* buffer, std.cd* iterator)
+    internal static unsafe std.DrawTextureParametersIterator* GetBufferBegin(std.DrawTextureParametersVector* buffer, std.DrawTextureParametersIterator* iterator)
     {
         SDrawTextureParameters* begin = (SDrawTextureParameters*)*(int*)((ulong)buffer + 4UL);
         *(int*)iterator = 0;
@@ -112,7 +112,7 @@ internal partial class Module1
         *(int*)((ulong)iterator + 4UL) = (int)begin;
         return iterator;
     }
-    internal static unsafe std.cd* GetBufferEnd(std.dr* buffer, std.cd* iterator)
+    internal static unsafe std.DrawTextureParametersIterator* GetBufferEnd(std.DrawTextureParametersVector* buffer, std.DrawTextureParametersIterator* iterator)
     {
         SDrawTextureParameters* end = (SDrawTextureParameters*)*(int*)((ulong)buffer + 8UL);
         *(int*)iterator = 0;
@@ -124,7 +124,7 @@ internal partial class Module1
         *(int*)((ulong)iterator + 4UL) = (int)end;
         return iterator;
     }
-    internal static unsafe void RelocateBuffer(std.dr* buffer)
+    internal static unsafe void RelocateBuffer(std.DrawTextureParametersVector* buffer)
     {
         SDrawTextureParameters* end = (SDrawTextureParameters*)*(int*)((ulong)buffer + 8UL);
         if ((uint)*(int*)((ulong)buffer + 4UL) > (uint)end)
@@ -144,7 +144,7 @@ internal partial class Module1
         }
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool IteratorLessThan(std.ed* iterator, std.ed* _Right)
+    internal static unsafe bool IteratorLessThan(std.DrawTextureParametersConstIterator* iterator, std.DrawTextureParametersConstIterator* _Right)
     {
         uint container = (uint)*(int*)iterator;
         if (container == 0u || (int)container != *(int*)_Right)
@@ -154,7 +154,7 @@ internal partial class Module1
         return (uint)*(int*)((ulong)iterator + 4UL) < (uint)*(int*)((ulong)_Right + 4UL);
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool AllocateBuffer(std.dr* buffer, uint _Capacity)
+    internal static unsafe bool AllocateBuffer(std.DrawTextureParametersVector* buffer, uint _Capacity)
     {
         *(int*)((ulong)buffer + 4UL) = 0;
         *(int*)((ulong)buffer + 8UL) = 0;
@@ -165,15 +165,15 @@ internal partial class Module1
         }
         if (76695844u < _Capacity)
         {
-            cba();
+            ThrowVectorTooLong();
         }
-        SDrawTextureParameters* storage = cbc((std.StdCopyableC*)buffer, _Capacity);
+        SDrawTextureParameters* storage = AllocateElements((std.DrawTextureParametersAllocator*)buffer, _Capacity);
         *(int*)((ulong)buffer + 4UL) = (int)storage;
         *(int*)((ulong)buffer + 8UL) = (int)storage;
         *(int*)((ulong)buffer + 12UL) = (int)_Capacity * 56 + (int)storage;
         return true;
     }
-    internal static unsafe void ReleaseRange(std.dr* buffer, SDrawTextureParameters* _First, SDrawTextureParameters* _Last)
+    internal static unsafe void ReleaseRange(std.DrawTextureParametersVector* buffer, SDrawTextureParameters* _First, SDrawTextureParameters* _Last)
     {
         if (_First != _Last)
         {
@@ -193,7 +193,7 @@ internal partial class Module1
             } while ((SDrawTextureParameters*)(field - 52) != _Last);
         }
     }
-    internal static unsafe void FreeBuffer(std.dr* buffer)
+    internal static unsafe void FreeBuffer(std.DrawTextureParametersVector* buffer)
     {
         uint begin = (uint)*(int*)((ulong)buffer + 4UL);
         if (begin != 0u)
@@ -205,20 +205,20 @@ internal partial class Module1
         *(int*)((ulong)buffer + 8UL) = 0;
         *(int*)((ulong)buffer + 12UL) = 0;
     }
-    internal static unsafe std.um* WithAllocator(std.um* holder, std.StdCopyableC* _Al)
+    internal static unsafe std.AllocatorHolder* WithAllocator(std.AllocatorHolder* holder, std.DrawTextureParametersAllocator* _Al)
     {
         return holder;
     }
-    internal static unsafe std.StdCopyableC* GetAllocator(std.StdCopyableC* allocator)
+    internal static unsafe std.DrawTextureParametersAllocator* GetAllocator(std.DrawTextureParametersAllocator* allocator)
     {
         return allocator;
     }
     [System.Runtime.CompilerServices.SpecialName]
-    internal static unsafe std.StdCopyableC* GetAllocator(std.StdCopyableC* allocator, std.StdCopyableC* other)
+    internal static unsafe std.DrawTextureParametersAllocator* GetAllocator(std.DrawTextureParametersAllocator* allocator, std.DrawTextureParametersAllocator* other)
     {
         return allocator;
     }
-    internal static unsafe std.cd* MakeIteratorAt(std.cd* iterator, SDrawTextureParameters* _Ptr, std._Container_base* _Pvector)
+    internal static unsafe std.DrawTextureParametersIterator* MakeIteratorAt(std.DrawTextureParametersIterator* iterator, SDrawTextureParameters* _Ptr, std._Container_base* _Pvector)
     {
         *(int*)iterator = 0;
         if (_Pvector == null || (uint)*(int*)((ulong)_Pvector + 4UL) > (uint)_Ptr || (uint)_Ptr > (uint)*(int*)((ulong)_Pvector + 8UL))
@@ -229,15 +229,15 @@ internal partial class Module1
         *(int*)((ulong)iterator + 4UL) = (int)_Ptr;
         return iterator;
     }
-    internal static unsafe uint MaxBufferSize(std.dr* buffer)
+    internal static unsafe uint MaxBufferSize(std.DrawTextureParametersVector* buffer)
     {
         return 76695844u;
     }
-    internal static unsafe void DeallocateElements(std.StdCopyableC* allocator, SDrawTextureParameters* _Ptr, uint count)
+    internal static unsafe void DeallocateElements(std.DrawTextureParametersAllocator* allocator, SDrawTextureParameters* _Ptr, uint count)
     {
         delete((void*)_Ptr);
     }
-    internal static unsafe std.ed* MakeEdIteratorAt(std.ed* iterator, SDrawTextureParameters* _Ptr, std._Container_base* _Pvector)
+    internal static unsafe std.DrawTextureParametersConstIterator* MakeConstIteratorAt(std.DrawTextureParametersConstIterator* iterator, SDrawTextureParameters* _Ptr, std._Container_base* _Pvector)
     {
         *(int*)iterator = 0;
         if (_Pvector == null || (uint)*(int*)((ulong)_Pvector + 4UL) > (uint)_Ptr || (uint)_Ptr > (uint)*(int*)((ulong)_Pvector + 8UL))
@@ -249,7 +249,7 @@ internal partial class Module1
         return iterator;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool IteratorNotEqual(std.ed* iterator, std.ed* _Right)
+    internal static unsafe bool IteratorNotEqual(std.DrawTextureParametersConstIterator* iterator, std.DrawTextureParametersConstIterator* _Right)
     {
         uint container = (uint)*(int*)iterator;
         if (container == 0u || (int)container != *(int*)_Right)
@@ -258,17 +258,17 @@ internal partial class Module1
         }
         return *(int*)((ulong)iterator + 4UL) != *(int*)((ulong)_Right + 4UL);
     }
-    internal static unsafe std.eh* ResetPairHolder(std.eh* holder)
+    internal static unsafe std.PairHolder* ResetPairHolder(std.PairHolder* holder)
     {
         *(int*)holder = 0;
         return holder;
     }
-    internal static unsafe uint MaxAllocatorSize(std.StdCopyableC* allocator)
+    internal static unsafe uint MaxAllocatorSize(std.DrawTextureParametersAllocator* allocator)
     {
         return 76695844u;
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
-    internal static unsafe bool IteratorEqual(std.ed* iterator, std.ed* _Right)
+    internal static unsafe bool IteratorEqual(std.DrawTextureParametersConstIterator* iterator, std.DrawTextureParametersConstIterator* _Right)
     {
         uint container = (uint)*(int*)iterator;
         if (container == 0u || (int)container != *(int*)_Right)
@@ -286,13 +286,13 @@ internal partial class Module1
             int distance = (int)((byte*)_Dest - (byte*)_First);
             do
             {
-                cad((SDrawTextureParameters*)((byte*)source + distance), source);
+                ConstructElement((SDrawTextureParameters*)((byte*)source + distance), source);
                 source = (SDrawTextureParameters*)((byte*)source + 56);
             } while (source != _Last);
         }
         return result;
     }
-    internal static unsafe void DestroyRange(SDrawTextureParameters* _First, SDrawTextureParameters* _Last, std.StdCopyableC* _Al)
+    internal static unsafe void DestroyRange(SDrawTextureParameters* _First, SDrawTextureParameters* _Last, std.DrawTextureParametersAllocator* _Al)
     {
         if (_First != _Last)
         {
@@ -333,13 +333,13 @@ internal partial class Module1
             int distance = (int)((byte*)_Dest - (byte*)_First);
             do
             {
-                cad((SDrawTextureParameters*)((byte*)source + distance), source);
+                ConstructElement((SDrawTextureParameters*)((byte*)source + distance), source);
                 source = (SDrawTextureParameters*)((byte*)source + 56);
             } while (source != _Last);
         }
         return result;
     }
-    internal static unsafe void DestroyRange(SDrawTextureParameters* _First, SDrawTextureParameters* _Last, std.StdCopyableC* _Al, std._Nonscalar_ptr_iterator_tag pointerCategory)
+    internal static unsafe void DestroyRange(SDrawTextureParameters* _First, SDrawTextureParameters* _Last, std.DrawTextureParametersAllocator* _Al, std._Nonscalar_ptr_iterator_tag pointerCategory)
     {
         if (_First != _Last)
         {
@@ -358,7 +358,7 @@ internal partial class Module1
             } while (_First != _Last);
         }
     }
-    internal static unsafe void DestroyElement(std.StdCopyableC* allocator, SDrawTextureParameters* _Ptr)
+    internal static unsafe void DestroyElement(std.DrawTextureParametersAllocator* allocator, SDrawTextureParameters* _Ptr)
     {
         if (*(byte*)_Ptr != 0)
         {
@@ -380,7 +380,7 @@ internal partial class Module1
         {
             do
             {
-                cad(_Dest, _First);
+                ConstructElement(_Dest, _First);
                 _Dest = (SDrawTextureParameters*)((byte*)_Dest + 56);
                 _First = (SDrawTextureParameters*)((byte*)_First + 56);
             } while (_First != _Last);
@@ -441,7 +441,7 @@ internal partial class Module1
     {
         if (*(byte*)((ulong)manager + 12816UL) == 0)
         {
-            ccb(manager);
+            InitializeTextureManager(manager);
         }
     }
     internal static unsafe void ReleaseTexture(CTexture** rpPointer)
@@ -450,14 +450,14 @@ internal partial class Module1
         if (pointer != 0u)
         {
             CTexture* texture = (CTexture*)pointer;
-            bzy(texture);
+            DestroyTexture(texture);
             delete((void*)texture);
             *(int*)rpPointer = 0;
         }
     }
     internal static unsafe void* DestroyTexture(CTexture* texture, uint flags)
     {
-        bzy(texture);
+        DestroyTexture(texture);
         if ((flags & 1u) != 0u)
         {
             delete((void*)texture);
@@ -624,7 +624,7 @@ internal partial class Module1
             } while (*end != 0);
         }
         uint length = (uint)(end - String);
-        return cde(file, (void*)String, length + 1u);
+        return WriteU3DFile(file, (void*)String, length + 1u);
     }
     internal static unsafe float* GetConstantAt(SShaderConstant* constant, int RHS)
     {
@@ -729,7 +729,7 @@ internal partial class Module1
     {
         if (*(byte*)((ulong)terrain + 501UL) == 0)
         {
-            bzo(terrain);
+            DestroyTerrain(terrain);
         }
     }
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
@@ -745,7 +745,7 @@ internal partial class Module1
     [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
     internal static unsafe bool LoadFile(CUltimate3D* engine, sbyte* File, sbyte* Password)
     {
-        return brn(*(int*)((ulong)engine + 44UL), File, Password) != 0;
+        return OpenArchiveFile(*(int*)((ulong)engine + 44UL), File, Password) != 0;
     }
     internal static unsafe void RemoveObject(CUltimate3D* engine, CObject* pObject)
     {
@@ -767,7 +767,7 @@ internal partial class Module1
             if (pointer != 0u)
             {
                 CObject* obj = (CObject*)pointer;
-                bst(obj);
+                DestroyObject(obj);
                 delete((void*)obj);
                 *(int*)entry = 0;
             }
@@ -790,7 +790,7 @@ internal partial class Module1
             CTerrain* terrain = (CTerrain*)pointer;
             if (*(byte*)((ulong)terrain + 501UL) == 0)
             {
-                bzo(terrain);
+                DestroyTerrain(terrain);
             }
             delete((void*)terrain);
             *(int*)((byte*)engine + 60060 + index * 4) = 0;

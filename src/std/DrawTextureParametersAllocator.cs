@@ -6,10 +6,10 @@ namespace std
     [MiscellaneousBits(64)]
     [DebugInfoInPDB]
     [NativeCppClass]
-    internal struct StdCopyableC
+    internal struct DrawTextureParametersAllocator
     {
         [SpecialName]
-        public unsafe static void CopyFrom(StdCopyableC* a, StdCopyableC* b)
+        public unsafe static void CopyFrom(DrawTextureParametersAllocator* a, DrawTextureParametersAllocator* b)
         {
 
         }
