@@ -5,19 +5,19 @@ using System.Security;
 
 static unsafe partial class Module1 {
     [FixedAddressValueType]
-    internal static int ProgressIndex;
+    internal static int ExitGuard;
     [FixedAddressValueType]
-    internal static RuntimeSupport.Progress.State CurrentProgress;
+    internal static RuntimeSupport.Progress.State ExitProgress;
     [FixedAddressValueType]
-    internal static bool IsProgressActive;
+    internal static bool StartupFlag;
     [FixedAddressValueType]
-    internal static RuntimeSupport.Progress.State PendingProgress;
+    internal static RuntimeSupport.Progress.State LoadProgress;
     [FixedAddressValueType]
-    internal static int ProgressTotal;
+    internal static int ExitRequested;
     [FixedAddressValueType]
-    internal static RuntimeSupport.Progress.State LastProgress;
+    internal static RuntimeSupport.Progress.State InitProgress;
     [FixedAddressValueType]
-    internal static RuntimeSupport.Progress.State ProgressSnapshot;
+    internal static RuntimeSupport.Progress.State UnloadProgress;
     [FixedAddressValueType]
     internal static uint __exit_list_size_app_domain;
     [FixedAddressValueType]

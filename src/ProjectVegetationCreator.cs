@@ -12,84 +12,39 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsDllMainReasonSet()
 	{
-		int result;
-		if (__native_dllmain_reason == uint.MaxValue)
-		{
-			result = 0;
-		}
-		else
-		{
-			result = 1;
-		}
-		return (byte)result != 0;
+		return __native_dllmain_reason != uint.MaxValue;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsDllProcessAttach()
 	{
-		return (byte)((__native_dllmain_reason == 1) ? 1 : 0) != 0;
+		return __native_dllmain_reason == 1;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsDllProcessDetach()
 	{
-		return (byte)((__native_dllmain_reason == 0) ? 1 : 0) != 0;
+		return __native_dllmain_reason == 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsVcclritReasonSet()
 	{
-		int result;
-		if (__native_vcclrit_reason == uint.MaxValue)
-		{
-			result = 0;
-		}
-		else
-		{
-			result = 1;
-		}
-		return (byte)result != 0;
+		return __native_vcclrit_reason != uint.MaxValue;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool IsUnhandledDllReason()
 	{
-		int num;
 		if (__native_dllmain_reason == uint.MaxValue)
 		{
-			num = 0;
+			return true;
 		}
-		else
-		{
-			num = 1;
-		}
-		if ((byte)num == 0)
+		if (__native_vcclrit_reason != uint.MaxValue)
 		{
 			return true;
 		}
-		int num2;
-		if (__native_vcclrit_reason == uint.MaxValue)
-		{
-			num2 = 0;
-		}
-		else
-		{
-			num2 = 1;
-		}
-		if ((byte)num2 != 0)
-		{
-			return true;
-		}
-		int result;
-		if ((byte)((__native_dllmain_reason == 1) ? 1 : 0) == 0 && (byte)((__native_dllmain_reason == 0) ? 1 : 0) == 0)
-		{
-			result = 1;
-		}
-		else
-		{
-			result = 0;
-		}
-		return (byte)result != 0;
+		return __native_dllmain_reason != 1 && __native_dllmain_reason != 0;
 	}
 
 	internal static unsafe int NoOpExitHandler(void* cookie)
@@ -101,20 +56,11 @@ internal partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal static bool CanRunShutdown()
 	{
-		int result;
 		if (IsDllAttachPending() && !IsDllAttachHandled)
 		{
-			result = 1;
+			return true;
 		}
-		else if (IsProcessStartupPending() && !IsProcessStartupHandled && __native_startup_state == __enative_startup_state.__uninitialized)
-		{
-			result = 1;
-		}
-		else
-		{
-			result = 0;
-		}
-		return (byte)result != 0;
+		return IsProcessStartupPending() && !IsProcessStartupHandled && __native_startup_state == __enative_startup_state.__uninitialized;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -125,49 +71,49 @@ internal partial class Module1
 
 	internal static void ResetExitRequested()
 	{
-		ProgressTotal = 0;
+		ExitRequested = 0;
 	}
 
 	internal static void ResetExitGuard()
 	{
-		ProgressIndex = 0;
+		ExitGuard = 0;
 	}
 
 	internal static void ClearStartupFlag()
 	{
-		IsProgressActive = false;
+		StartupFlag = false;
 	}
 
 	internal static void ResetInitProgress()
 	{
-		LastProgress = Progress.State.NotStarted;
+		InitProgress = Progress.State.NotStarted;
 	}
 
 	internal static void ResetLoadProgress()
 	{
-		PendingProgress = Progress.State.NotStarted;
+		LoadProgress = Progress.State.NotStarted;
 	}
 
 	internal static void ResetUnloadProgress()
 	{
-		ProgressSnapshot = Progress.State.NotStarted;
+		UnloadProgress = Progress.State.NotStarted;
 	}
 
 	internal static void ResetExitProgress()
 	{
-		CurrentProgress = Progress.State.NotStarted;
+		ExitProgress = Progress.State.NotStarted;
 	}
 
-	internal unsafe static void ReportAppDomainInitFailure(LanguageSupport* A_0)
+	internal unsafe static void ReportAppDomainInitFailure(LanguageSupport* languageSupport)
 	{
-		SetGcHandleTarget((GcRootString*)A_0, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
+		SetGcHandleTarget((GcRootString*)languageSupport, "The C++ module failed to load while attempting to initialize the default appdomain.\n");
 		InitializeDefaultAppDomain();
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static void RegisterUnloadHandler(LanguageSupport* A_0)
+	internal unsafe static void RegisterUnloadHandler(LanguageSupport* languageSupport)
 	{
-		SetGcHandleTarget((GcRootString*)A_0, "The C++ module failed to load during registration for the unload events.\n");
+		SetGcHandleTarget((GcRootString*)languageSupport, "The C++ module failed to load during registration for the unload events.\n");
 		RegisterHandler(new EventHandler(OnAppDomainUnload));
 	}
 
@@ -194,11 +140,11 @@ internal partial class Module1
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
 	internal static void OnAppDomainUnload(object source, EventArgs arguments)
 	{
-		if (ProgressTotal != 0 && Interlocked.Exchange(ref ProgressIndex, 1) == 0)
+		if (ExitRequested != 0 && Interlocked.Exchange(ref ExitGuard, 1) == 0)
 		{
-			bool flag = Interlocked.Decrement(ref ActiveDomainCount) == 0;
+			bool lastDomain = Interlocked.Decrement(ref ActiveDomainCount) == 0;
 			_app_exit_callback();
-			if (flag)
+			if (lastDomain)
 			{
 				CleanupNativeRuntime();
 			}
@@ -207,13 +153,13 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal unsafe static void CleanupOnLoadFailure(LanguageSupport* A_0, Exception innerException)
+	internal unsafe static void CleanupOnLoadFailure(LanguageSupport* languageSupport, Exception innerException)
 	{
 		try
 		{
-			bool flag = Interlocked.Decrement(ref ActiveDomainCount) == 0;
+			bool lastDomain = Interlocked.Decrement(ref ActiveDomainCount) == 0;
 			InvokeAppExitCallback();
-			if (flag)
+			if (lastDomain)
 			{
 				CleanupNativeRuntime();
 			}
@@ -230,13 +176,13 @@ internal partial class Module1
 
 	[DebuggerStepThrough]
 	[ReliabilityContract(Consistency.WillNotCorruptState, Cer.Success)]
-	internal unsafe static void LoadNativeModule(LanguageSupport* A_0)
+	internal unsafe static void LoadNativeModule(LanguageSupport* languageSupport)
 	{
-		bool flag = false;
+		bool domainCounted = false;
 		RuntimeHelpers.PrepareConstrainedRegions();
 		try
 		{
-			SetGcHandleTarget((GcRootString*)A_0, "The C++ module failed to load.\n");
+			SetGcHandleTarget((GcRootString*)languageSupport, "The C++ module failed to load.\n");
 			RuntimeHelpers.PrepareConstrainedRegions();
 			try
 			{
@@ -244,68 +190,68 @@ internal partial class Module1
 			finally
 			{
 				Interlocked.Increment(ref ActiveDomainCount);
-				flag = true;
+				domainCounted = true;
 			}
-			InitializeNativeModule(A_0);
+			InitializeNativeModule(languageSupport);
 		}
 		catch (Exception ex)
 		{
-			if (flag)
+			if (domainCounted)
 			{
-				CleanupOnLoadFailure(A_0, ex);
+				CleanupOnLoadFailure(languageSupport, ex);
 			}
-			LogError(GetGcHandleTarget((GcRootString*)A_0), ex);
+			LogError(GetGcHandleTarget((GcRootString*)languageSupport), ex);
 		}
 		catch
 		{
-			if (flag)
+			if (domainCounted)
 			{
-				CleanupOnLoadFailure(A_0, null);
+				CleanupOnLoadFailure(languageSupport, null);
 			}
-			LogError(GetGcHandleTarget((GcRootString*)A_0), null);
+			LogError(GetGcHandleTarget((GcRootString*)languageSupport), null);
 		}
 	}
 
-	internal unsafe static LanguageSupport* CreateHandleSlot(LanguageSupport* A_0)
+	internal unsafe static LanguageSupport* CreateHandleSlot(LanguageSupport* languageSupport)
 	{
-		AllocateGcHandle((GcRootString*)A_0);
-		return A_0;
+		AllocateGcHandle((GcRootString*)languageSupport);
+		return languageSupport;
 	}
 
-	internal unsafe static void DestroyHandleSlot(LanguageSupport* A_0)
+	internal unsafe static void DestroyHandleSlot(LanguageSupport* languageSupport)
 	{
-		FreeGcHandle((GcRootString*)A_0);
+		FreeGcHandle((GcRootString*)languageSupport);
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static GcRootString* AllocateGcHandle(GcRootString* A_0)
+	internal unsafe static GcRootString* AllocateGcHandle(GcRootString* root)
 	{
 		IntPtr handle = (IntPtr)GCHandle.Alloc(null);
-		*(int*)A_0 = handle.ToInt32();
-		return A_0;
+		*(int*)root = handle.ToInt32();
+		return root;
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static void FreeGcHandle(GcRootString* A_0)
+	internal unsafe static void FreeGcHandle(GcRootString* root)
 	{
-		IntPtr value = new IntPtr(*(int*)A_0);
+		IntPtr value = new IntPtr(*(int*)root);
 		GCHandle gchandle = (GCHandle)value;
 		gchandle.Free();
-		*(int*)A_0 = 0;
+		*(int*)root = 0;
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static GcRootString* SetGcHandleTarget(GcRootString* A_0, string t)
+	internal unsafe static GcRootString* SetGcHandleTarget(GcRootString* root, string t)
 	{
-		IntPtr value = new IntPtr(*(int*)A_0);
+		IntPtr value = new IntPtr(*(int*)root);
 		GCHandle gchandle = (GCHandle)value;
 		gchandle.Target = t;
-		return A_0;
+		return root;
 	}
 
-	internal unsafe static string GetGcHandleTarget(GcRootString* A_0)
+	internal unsafe static string GetGcHandleTarget(GcRootString* root)
 	{
-		IntPtr value = new IntPtr(*(int*)A_0);
+		IntPtr value = new IntPtr(*(int*)root);
 		GCHandle gchandle = (GCHandle)value;
 		return (string)gchandle.Target;
 	}
@@ -329,9 +275,8 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static int _initatexit_m()
 	{
-		bool flag = true;
 		int result = 0;
-		if (EnsureExitListReady() == flag)
+		if (EnsureExitListReady())
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
 			ExitListBegin = (delegate*<void>*)intPtr.ToPointer();
@@ -345,8 +290,7 @@ internal partial class Module1
 	[DebuggerStepThrough]
 	internal unsafe static int _initatexit_app_domain()
 	{
-		bool flag = true;
-		if (EnsureExitListReady() == flag)
+		if (EnsureExitListReady())
 		{
 			IntPtr intPtr = Marshal.AllocHGlobal(128);
 			__onexitbegin_app_domain = (delegate*<void>*)intPtr.ToPointer();
@@ -357,19 +301,19 @@ internal partial class Module1
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static void StoreObjectHandle(GcRootObject* A_0, object value)
+	internal unsafe static void StoreObjectHandle(GcRootObject* root, object value)
 	{
-		*(int*)A_0 = 0;
-		StoreHandleValue(A_0, value);
+		*(int*)root = 0;
+		StoreHandleValue(root, value);
 	}
 
 	[DebuggerStepThrough]
-	internal unsafe static ValueType LoadObjectHandle(GcRootObject* A_0)
+	internal unsafe static ValueType LoadObjectHandle(GcRootObject* root)
 	{
-		uint num = (uint)(*(int*)A_0);
-		if (num != 0U)
+		uint handle = (uint)(*(int*)root);
+		if (handle != 0U)
 		{
-			IntPtr value = new IntPtr(num);
+			IntPtr value = new IntPtr(handle);
 			return (ValueType)GCHandle.FromIntPtr(value);
 		}
 		return null;
@@ -417,199 +361,199 @@ internal partial class Module1
 		return (float)Math.Sqrt((double)_X);
 	}
 
-	internal unsafe static D3DXVECTOR2* GetD3DVector2Pointer(D3DXVECTOR2* A_0)
+	internal unsafe static D3DXVECTOR2* GetD3DVector2Pointer(D3DXVECTOR2* vector)
 	{
-		return A_0;
+		return vector;
 	}
 
-	internal unsafe static D3DXVECTOR3* SetVector3Components(D3DXVECTOR3* A_0, float x, float y, float z)
+	internal unsafe static D3DXVECTOR3* SetVector3Components(D3DXVECTOR3* vector, float x, float y, float z)
 	{
-		*(float*)A_0 = x;
-		*(float*)((byte*)A_0 + 4) = y;
-		*(float*)((byte*)A_0 + 8) = z;
-		return A_0;
+		*(float*)vector = x;
+		*(float*)((byte*)vector + 4) = y;
+		*(float*)((byte*)vector + 8) = z;
+		return vector;
 	}
 
-	internal unsafe static sbyte* GetLogicErrorMessage(std.logic_error* A_0)
+	internal unsafe static sbyte* GetLogicErrorMessage(std.logic_error* error)
 	{
-		return GetStringData((std.BasicString*)((byte*)A_0 + 12));
+		return GetStringData((std.BasicString*)((byte*)error + 12));
 	}
 
-	internal unsafe static sbyte* GetRuntimeErrorMessage(std.runtime_error* A_0)
+	internal unsafe static sbyte* GetRuntimeErrorMessage(std.runtime_error* error)
 	{
-		return GetStringData((std.BasicString*)((byte*)A_0 + 12));
+		return GetStringData((std.BasicString*)((byte*)error + 12));
 	}
 
-	internal unsafe static CMatrix4x4* ResetMatrix4x4(CMatrix4x4* A_0)
+	internal unsafe static CMatrix4x4* ResetMatrix4x4(CMatrix4x4* matrix)
 	{
-		SetIdentityMatrix(A_0);
-		return A_0;
+		SetIdentityMatrix(matrix);
+		return matrix;
 	}
 
 	[SpecialName]
-	internal unsafe static CMatrix4x4* CopyMatrix4x4(CMatrix4x4* A_0, CMatrix4x4* rRHS)
+	internal unsafe static CMatrix4x4* CopyMatrix4x4(CMatrix4x4* matrix, CMatrix4x4* rRHS)
 	{
-		*(float*)A_0 = *(float*)rRHS;
-		*(float*)((byte*)A_0 + 4) = *(float*)((byte*)rRHS + 4);
-		*(float*)((byte*)A_0 + 8) = *(float*)((byte*)rRHS + 8);
-		*(float*)((byte*)A_0 + 12) = *(float*)((byte*)rRHS + 12);
-		*(float*)((byte*)A_0 + 16) = *(float*)((byte*)rRHS + 16);
-		*(float*)((byte*)A_0 + 20) = *(float*)((byte*)rRHS + 20);
-		*(float*)((byte*)A_0 + 24) = *(float*)((byte*)rRHS + 24);
-		*(float*)((byte*)A_0 + 28) = *(float*)((byte*)rRHS + 28);
-		*(float*)((byte*)A_0 + 32) = *(float*)((byte*)rRHS + 32);
-		*(float*)((byte*)A_0 + 36) = *(float*)((byte*)rRHS + 36);
-		*(float*)((byte*)A_0 + 40) = *(float*)((byte*)rRHS + 40);
-		*(float*)((byte*)A_0 + 44) = *(float*)((byte*)rRHS + 44);
-		*(float*)((byte*)A_0 + 48) = *(float*)((byte*)rRHS + 48);
-		*(float*)((byte*)A_0 + 52) = *(float*)((byte*)rRHS + 52);
-		*(float*)((byte*)A_0 + 56) = *(float*)((byte*)rRHS + 56);
-		*(float*)((byte*)A_0 + 60) = *(float*)((byte*)rRHS + 60);
-		return A_0;
+		*(float*)matrix = *(float*)rRHS;
+		*(float*)((byte*)matrix + 4) = *(float*)((byte*)rRHS + 4);
+		*(float*)((byte*)matrix + 8) = *(float*)((byte*)rRHS + 8);
+		*(float*)((byte*)matrix + 12) = *(float*)((byte*)rRHS + 12);
+		*(float*)((byte*)matrix + 16) = *(float*)((byte*)rRHS + 16);
+		*(float*)((byte*)matrix + 20) = *(float*)((byte*)rRHS + 20);
+		*(float*)((byte*)matrix + 24) = *(float*)((byte*)rRHS + 24);
+		*(float*)((byte*)matrix + 28) = *(float*)((byte*)rRHS + 28);
+		*(float*)((byte*)matrix + 32) = *(float*)((byte*)rRHS + 32);
+		*(float*)((byte*)matrix + 36) = *(float*)((byte*)rRHS + 36);
+		*(float*)((byte*)matrix + 40) = *(float*)((byte*)rRHS + 40);
+		*(float*)((byte*)matrix + 44) = *(float*)((byte*)rRHS + 44);
+		*(float*)((byte*)matrix + 48) = *(float*)((byte*)rRHS + 48);
+		*(float*)((byte*)matrix + 52) = *(float*)((byte*)rRHS + 52);
+		*(float*)((byte*)matrix + 56) = *(float*)((byte*)rRHS + 56);
+		*(float*)((byte*)matrix + 60) = *(float*)((byte*)rRHS + 60);
+		return matrix;
 	}
 
-	internal unsafe static CMatrix4x4* CloneMatrix4x4(CMatrix4x4* A_0, CMatrix4x4* rRHS)
+	internal unsafe static CMatrix4x4* CloneMatrix4x4(CMatrix4x4* matrix, CMatrix4x4* rRHS)
 	{
-		*(float*)A_0 = *(float*)rRHS;
-		*(float*)((byte*)A_0 + 4) = *(float*)((byte*)rRHS + 4);
-		*(float*)((byte*)A_0 + 8) = *(float*)((byte*)rRHS + 8);
-		*(float*)((byte*)A_0 + 12) = *(float*)((byte*)rRHS + 12);
-		*(float*)((byte*)A_0 + 16) = *(float*)((byte*)rRHS + 16);
-		*(float*)((byte*)A_0 + 20) = *(float*)((byte*)rRHS + 20);
-		*(float*)((byte*)A_0 + 24) = *(float*)((byte*)rRHS + 24);
-		*(float*)((byte*)A_0 + 28) = *(float*)((byte*)rRHS + 28);
-		*(float*)((byte*)A_0 + 32) = *(float*)((byte*)rRHS + 32);
-		*(float*)((byte*)A_0 + 36) = *(float*)((byte*)rRHS + 36);
-		*(float*)((byte*)A_0 + 40) = *(float*)((byte*)rRHS + 40);
-		*(float*)((byte*)A_0 + 44) = *(float*)((byte*)rRHS + 44);
-		*(float*)((byte*)A_0 + 48) = *(float*)((byte*)rRHS + 48);
-		*(float*)((byte*)A_0 + 52) = *(float*)((byte*)rRHS + 52);
-		*(float*)((byte*)A_0 + 56) = *(float*)((byte*)rRHS + 56);
-		*(float*)((byte*)A_0 + 60) = *(float*)((byte*)rRHS + 60);
-		return A_0;
+		*(float*)matrix = *(float*)rRHS;
+		*(float*)((byte*)matrix + 4) = *(float*)((byte*)rRHS + 4);
+		*(float*)((byte*)matrix + 8) = *(float*)((byte*)rRHS + 8);
+		*(float*)((byte*)matrix + 12) = *(float*)((byte*)rRHS + 12);
+		*(float*)((byte*)matrix + 16) = *(float*)((byte*)rRHS + 16);
+		*(float*)((byte*)matrix + 20) = *(float*)((byte*)rRHS + 20);
+		*(float*)((byte*)matrix + 24) = *(float*)((byte*)rRHS + 24);
+		*(float*)((byte*)matrix + 28) = *(float*)((byte*)rRHS + 28);
+		*(float*)((byte*)matrix + 32) = *(float*)((byte*)rRHS + 32);
+		*(float*)((byte*)matrix + 36) = *(float*)((byte*)rRHS + 36);
+		*(float*)((byte*)matrix + 40) = *(float*)((byte*)rRHS + 40);
+		*(float*)((byte*)matrix + 44) = *(float*)((byte*)rRHS + 44);
+		*(float*)((byte*)matrix + 48) = *(float*)((byte*)rRHS + 48);
+		*(float*)((byte*)matrix + 52) = *(float*)((byte*)rRHS + 52);
+		*(float*)((byte*)matrix + 56) = *(float*)((byte*)rRHS + 56);
+		*(float*)((byte*)matrix + 60) = *(float*)((byte*)rRHS + 60);
+		return matrix;
 	}
 
-	internal unsafe static void SetIdentityMatrix(CMatrix4x4* A_0)
+	internal unsafe static void SetIdentityMatrix(CMatrix4x4* matrix)
 	{
-		*(float*)((byte*)A_0 + 60) = 1f;
-		*(float*)((byte*)A_0 + 40) = 1f;
-		*(float*)((byte*)A_0 + 20) = 1f;
-		*(float*)A_0 = 1f;
-		*(float*)((byte*)A_0 + 56) = 0f;
-		*(float*)((byte*)A_0 + 52) = 0f;
-		*(float*)((byte*)A_0 + 48) = 0f;
-		*(float*)((byte*)A_0 + 44) = 0f;
-		*(float*)((byte*)A_0 + 36) = 0f;
-		*(float*)((byte*)A_0 + 32) = 0f;
-		*(float*)((byte*)A_0 + 28) = 0f;
-		*(float*)((byte*)A_0 + 24) = 0f;
-		*(float*)((byte*)A_0 + 16) = 0f;
-		*(float*)((byte*)A_0 + 12) = 0f;
-		*(float*)((byte*)A_0 + 8) = 0f;
-		*(float*)((byte*)A_0 + 4) = 0f;
+		*(float*)((byte*)matrix + 60) = 1f;
+		*(float*)((byte*)matrix + 40) = 1f;
+		*(float*)((byte*)matrix + 20) = 1f;
+		*(float*)matrix = 1f;
+		*(float*)((byte*)matrix + 56) = 0f;
+		*(float*)((byte*)matrix + 52) = 0f;
+		*(float*)((byte*)matrix + 48) = 0f;
+		*(float*)((byte*)matrix + 44) = 0f;
+		*(float*)((byte*)matrix + 36) = 0f;
+		*(float*)((byte*)matrix + 32) = 0f;
+		*(float*)((byte*)matrix + 28) = 0f;
+		*(float*)((byte*)matrix + 24) = 0f;
+		*(float*)((byte*)matrix + 16) = 0f;
+		*(float*)((byte*)matrix + 12) = 0f;
+		*(float*)((byte*)matrix + 8) = 0f;
+		*(float*)((byte*)matrix + 4) = 0f;
 	}
 
-	internal unsafe static C3DVector* GetVectorPointer(C3DVector* A_0)
+	internal unsafe static C3DVector* GetVectorPointer(C3DVector* vector)
 	{
-		return A_0;
+		return vector;
 	}
 
-	internal unsafe static C3DVector* SetVectorComponents(C3DVector* A_0, float x, float y, float z)
+	internal unsafe static C3DVector* SetVectorComponents(C3DVector* vector, float x, float y, float z)
 	{
-		*(float*)A_0 = x;
-		*(float*)((byte*)A_0 + 4) = y;
-		*(float*)((byte*)A_0 + 8) = z;
-		return A_0;
+		*(float*)vector = x;
+		*(float*)((byte*)vector + 4) = y;
+		*(float*)((byte*)vector + 8) = z;
+		return vector;
 	}
 
-	internal unsafe static C3DVector* CopyFromD3DVector(C3DVector* A_0, _D3DVECTOR* rRHS)
+	internal unsafe static C3DVector* CopyFromD3DVector(C3DVector* vector, _D3DVECTOR* rRHS)
 	{
-		*(float*)A_0 = *(float*)rRHS;
-		*(float*)((byte*)A_0 + 4) = *(float*)((byte*)rRHS + 4);
-		*(float*)((byte*)A_0 + 8) = *(float*)((byte*)rRHS + 8);
-		return A_0;
+		*(float*)vector = *(float*)rRHS;
+		*(float*)((byte*)vector + 4) = *(float*)((byte*)rRHS + 4);
+		*(float*)((byte*)vector + 8) = *(float*)((byte*)rRHS + 8);
+		return vector;
 	}
 
-	internal unsafe static C3DVector* SetVectorFromSphericalCoords(C3DVector* A_0, float Longitude, float Latitude)
+	internal unsafe static C3DVector* SetVectorFromSphericalCoords(C3DVector* vector, float Longitude, float Latitude)
 	{
-		float num = (float)Math.Cos((double)Longitude);
-		*(float*)A_0 = (float)((double)((float)Math.Sin((double)Latitude)) * (double)num);
-		*(float*)((byte*)A_0 + 4) = -(float)Math.Sin((double)Longitude);
-		*(float*)((byte*)A_0 + 8) = (float)((double)((float)Math.Cos((double)Latitude)) * (double)num);
-		return A_0;
+		float cosLongitude = (float)Math.Cos((double)Longitude);
+		*(float*)vector = (float)((double)((float)Math.Sin((double)Latitude)) * (double)cosLongitude);
+		*(float*)((byte*)vector + 4) = -(float)Math.Sin((double)Longitude);
+		*(float*)((byte*)vector + 8) = (float)((double)((float)Math.Cos((double)Latitude)) * (double)cosLongitude);
+		return vector;
 	}
 
-	internal unsafe static C3DVector* ScaleVector(C3DVector* A_0, C3DVector* b, float Scalar)
+	internal unsafe static C3DVector* ScaleVector(C3DVector* vector, C3DVector* result, float Scalar)
 	{
-		*(float*)b = (float)((double)(*(float*)A_0) * (double)Scalar);
-		*(float*)((byte*)b + 4) = (float)((double)(*(float*)((byte*)A_0 + 4)) * (double)Scalar);
-		*(float*)((byte*)b + 8) = (float)((double)(*(float*)((byte*)A_0 + 8)) * (double)Scalar);
-		return b;
+		*(float*)result = (float)((double)(*(float*)vector) * (double)Scalar);
+		*(float*)((byte*)result + 4) = (float)((double)(*(float*)((byte*)vector + 4)) * (double)Scalar);
+		*(float*)((byte*)result + 8) = (float)((double)(*(float*)((byte*)vector + 8)) * (double)Scalar);
+		return result;
 	}
 
-	internal unsafe static C3DVector* AddVectors(C3DVector* A_0, C3DVector* b, C3DVector* rRHS)
+	internal unsafe static C3DVector* AddVectors(C3DVector* vector, C3DVector* result, C3DVector* rRHS)
 	{
-		*(float*)b = (float)((double)(*(float*)rRHS) + (double)(*(float*)A_0));
-		*(float*)((byte*)b + 4) = (float)((double)(*(float*)((byte*)rRHS + 4)) + (double)(*(float*)((byte*)A_0 + 4)));
-		*(float*)((byte*)b + 8) = (float)((double)(*(float*)((byte*)rRHS + 8)) + (double)(*(float*)((byte*)A_0 + 8)));
-		return b;
+		*(float*)result = (float)((double)(*(float*)rRHS) + (double)(*(float*)vector));
+		*(float*)((byte*)result + 4) = (float)((double)(*(float*)((byte*)rRHS + 4)) + (double)(*(float*)((byte*)vector + 4)));
+		*(float*)((byte*)result + 8) = (float)((double)(*(float*)((byte*)rRHS + 8)) + (double)(*(float*)((byte*)vector + 8)));
+		return result;
 	}
 
-	internal unsafe static C3DVector* CrossVectors(C3DVector* A_0, C3DVector* b, C3DVector* rRHS)
+	internal unsafe static C3DVector* CrossVectors(C3DVector* vector, C3DVector* result, C3DVector* rRHS)
 	{
-		*(float*)b = (float)((double)(*(float*)((byte*)rRHS + 8)) * (double)(*(float*)((byte*)A_0 + 4)) - (double)(*(float*)((byte*)rRHS + 4)) * (double)(*(float*)((byte*)A_0 + 8)));
-		*(float*)((byte*)b + 4) = (float)((double)(*(float*)((byte*)A_0 + 8)) * (double)(*(float*)rRHS) - (double)(*(float*)A_0) * (double)(*(float*)((byte*)rRHS + 8)));
-		*(float*)((byte*)b + 8) = (float)((double)(*(float*)((byte*)rRHS + 4)) * (double)(*(float*)A_0) - (double)(*(float*)rRHS) * (double)(*(float*)((byte*)A_0 + 4)));
-		return b;
+		*(float*)result = (float)((double)(*(float*)((byte*)rRHS + 8)) * (double)(*(float*)((byte*)vector + 4)) - (double)(*(float*)((byte*)rRHS + 4)) * (double)(*(float*)((byte*)vector + 8)));
+		*(float*)((byte*)result + 4) = (float)((double)(*(float*)((byte*)vector + 8)) * (double)(*(float*)rRHS) - (double)(*(float*)vector) * (double)(*(float*)((byte*)rRHS + 8)));
+		*(float*)((byte*)result + 8) = (float)((double)(*(float*)((byte*)rRHS + 4)) * (double)(*(float*)vector) - (double)(*(float*)rRHS) * (double)(*(float*)((byte*)vector + 4)));
+		return result;
 	}
 
-	internal unsafe static void NormalizeVector(C3DVector* A_0)
+	internal unsafe static void NormalizeVector(C3DVector* vector)
 	{
-		float num = (float)((double)(*(float*)A_0) * (double)(*(float*)A_0) + (double)(*(float*)((byte*)A_0 + 4)) * (double)(*(float*)((byte*)A_0 + 4)) + (double)(*(float*)((byte*)A_0 + 8)) * (double)(*(float*)((byte*)A_0 + 8)));
-		if (num != 0f)
+		float length = (float)((double)(*(float*)vector) * (double)(*(float*)vector) + (double)(*(float*)((byte*)vector + 4)) * (double)(*(float*)((byte*)vector + 4)) + (double)(*(float*)((byte*)vector + 8)) * (double)(*(float*)((byte*)vector + 8)));
+		if (length != 0f)
 		{
-			num = (float)(1.0 / (double)((float)Math.Sqrt((double)num)));
-			*(float*)A_0 = (float)((double)(*(float*)A_0) * (double)num);
-			*(float*)((byte*)A_0 + 4) = (float)((double)num * (double)(*(float*)((byte*)A_0 + 4)));
-			*(float*)((byte*)A_0 + 8) = (float)((double)(*(float*)((byte*)A_0 + 8)) * (double)num);
+			length = (float)(1.0 / (double)((float)Math.Sqrt((double)length)));
+			*(float*)vector = (float)((double)(*(float*)vector) * (double)length);
+			*(float*)((byte*)vector + 4) = (float)((double)length * (double)(*(float*)((byte*)vector + 4)));
+			*(float*)((byte*)vector + 8) = (float)((double)(*(float*)((byte*)vector + 8)) * (double)length);
 		}
 	}
 
-	internal unsafe static C2DVector* GetCVector2Pointer(C2DVector* A_0)
+	internal unsafe static C2DVector* GetCVector2Pointer(C2DVector* vector)
 	{
-		return A_0;
+		return vector;
 	}
 
-	internal unsafe static C2DVector* SetVector2Components(C2DVector* A_0, float x, float y)
+	internal unsafe static C2DVector* SetVector2Components(C2DVector* vector, float x, float y)
 	{
-		*(float*)A_0 = x;
-		*(float*)((byte*)A_0 + 4) = y;
-		return A_0;
-	}
-
-	[SpecialName]
-	internal unsafe static CPlane* CopyPlane(CPlane* A_0, CPlane* rRHS)
-	{
-		*(float*)A_0 = *(float*)rRHS;
-		*(float*)((byte*)A_0 + 4) = *(float*)((byte*)rRHS + 4);
-		*(float*)((byte*)A_0 + 8) = *(float*)((byte*)rRHS + 8);
-		*(float*)((byte*)A_0 + 12) = *(float*)((byte*)rRHS + 12);
-		return A_0;
+		*(float*)vector = x;
+		*(float*)((byte*)vector + 4) = y;
+		return vector;
 	}
 
 	[SpecialName]
-	internal unsafe static CQuaternion* CopyQuaternion(CQuaternion* A_0, CQuaternion* rRHS)
+	internal unsafe static CPlane* CopyPlane(CPlane* plane, CPlane* rRHS)
 	{
-		*(float*)A_0 = *(float*)rRHS;
-		*(float*)((byte*)A_0 + 4) = *(float*)((byte*)rRHS + 4);
-		*(float*)((byte*)A_0 + 8) = *(float*)((byte*)rRHS + 8);
-		*(float*)((byte*)A_0 + 12) = *(float*)((byte*)rRHS + 12);
-		return A_0;
+		*(float*)plane = *(float*)rRHS;
+		*(float*)((byte*)plane + 4) = *(float*)((byte*)rRHS + 4);
+		*(float*)((byte*)plane + 8) = *(float*)((byte*)rRHS + 8);
+		*(float*)((byte*)plane + 12) = *(float*)((byte*)rRHS + 12);
+		return plane;
 	}
 
-	internal unsafe static SColor32Bit* GetColor32Pointer(SColor32Bit* A_0)
+	[SpecialName]
+	internal unsafe static CQuaternion* CopyQuaternion(CQuaternion* quaternion, CQuaternion* rRHS)
 	{
-		return A_0;
+		*(float*)quaternion = *(float*)rRHS;
+		*(float*)((byte*)quaternion + 4) = *(float*)((byte*)rRHS + 4);
+		*(float*)((byte*)quaternion + 8) = *(float*)((byte*)rRHS + 8);
+		*(float*)((byte*)quaternion + 12) = *(float*)((byte*)rRHS + 12);
+		return quaternion;
+	}
+
+	internal unsafe static SColor32Bit* GetColor32Pointer(SColor32Bit* color)
+	{
+		return color;
 	}
 
 	internal unsafe static SColor32Bit* SetColor32Bit(SColor32Bit* c, byte r, byte g, byte b, byte a)
@@ -621,9 +565,9 @@ internal partial class Module1
 		return c;
 	}
 
-	internal unsafe static uint GetColor32Packed(SColor32Bit* A_0)
+	internal unsafe static uint GetColor32Packed(SColor32Bit* color)
 	{
-		return (((uint)(*((byte*)A_0 + 3)) << 8 | (uint)(*((byte*)A_0 + 2))) << 8 | (uint)(*((byte*)A_0 + 1))) << 8 | (uint)(*(byte*)A_0);
+		return (((uint)(*((byte*)color + 3)) << 8 | (uint)(*((byte*)color + 2))) << 8 | (uint)(*((byte*)color + 1))) << 8 | (uint)(*(byte*)color);
 	}
 
 	internal unsafe static SColor128Bit* SetColor128Bit(SColor128Bit* c, int r, int g, int b, int a)
@@ -635,13 +579,13 @@ internal partial class Module1
 		return c;
 	}
 
-	internal unsafe static _D3DCOLORVALUE* CopyColor128ToD3D(SColor128Bit* A_0, _D3DCOLORVALUE* b)
+	internal unsafe static _D3DCOLORVALUE* CopyColor128ToD3D(SColor128Bit* color, _D3DCOLORVALUE* colorValue)
 	{
-		*(float*)b = *(float*)A_0;
-		*(float*)((byte*)b + 4) = *(float*)((byte*)A_0 + 4);
-		*(float*)((byte*)b + 8) = *(float*)((byte*)A_0 + 8);
-		*(float*)((byte*)b + 12) = *(float*)((byte*)A_0 + 12);
-		return b;
+		*(float*)colorValue = *(float*)color;
+		*(float*)((byte*)colorValue + 4) = *(float*)((byte*)color + 4);
+		*(float*)((byte*)colorValue + 8) = *(float*)((byte*)color + 8);
+		*(float*)((byte*)colorValue + 12) = *(float*)((byte*)color + 12);
+		return colorValue;
 	}
 
 	internal unsafe static sbyte Asc(sbyte* String)
@@ -649,150 +593,150 @@ internal partial class Module1
 		return *String;
 	}
 
-	internal unsafe static void CloseLogFile(CLog* A_0)
+	internal unsafe static void CloseLogFile(CLog* log)
 	{
-		uint num = (uint)(*(int*)((byte*)A_0 + 8));
-		if (num != 0U)
+		uint file = (uint)(*(int*)((byte*)log + 8));
+		if (file != 0U)
 		{
-			fclose((_iobuf*)num);
+			fclose((_iobuf*)file);
 		}
 	}
 
-	internal unsafe static void SetLogPriority(CLog* A_0, U3D_MESSAGE_PRIORITY NewPriority)
+	internal unsafe static void SetLogPriority(CLog* log, U3D_MESSAGE_PRIORITY NewPriority)
 	{
-		*(int*)((byte*)A_0 + 4) = (int)NewPriority;
+		*(int*)((byte*)log + 4) = (int)NewPriority;
 	}
 
-	internal unsafe static void CloseLogStream(CLog* A_0)
+	internal unsafe static void CloseLogStream(CLog* log)
 	{
-		uint num = (uint)(*(int*)((byte*)A_0 + 8));
-		if (num != 0U)
+		uint file = (uint)(*(int*)((byte*)log + 8));
+		if (file != 0U)
 		{
-			fclose((_iobuf*)num);
+			fclose((_iobuf*)file);
 		}
 	}
 
-	internal unsafe static SVSDeclaration* InitVertexDeclaration(SVSDeclaration* A_0)
+	internal unsafe static SVSDeclaration* InitVertexDeclaration(SVSDeclaration* declaration)
 	{
-		*(int*)A_0 = 536870912;
-		*(int*)((byte*)A_0 + 4) = 1073872896;
-		*(int*)((byte*)A_0 + 8) = 1073872899;
-		*(int*)((byte*)A_0 + 12) = 1073807367;
-		*(int*)((byte*)A_0 + 16) = -1;
-		*(sbyte*)((byte*)A_0 + 128) = 0;
-		*(sbyte*)((byte*)A_0 + 129) = 0;
-		return A_0;
+		*(int*)declaration = 536870912;
+		*(int*)((byte*)declaration + 4) = 1073872896;
+		*(int*)((byte*)declaration + 8) = 1073872899;
+		*(int*)((byte*)declaration + 12) = 1073807367;
+		*(int*)((byte*)declaration + 16) = -1;
+		*(sbyte*)((byte*)declaration + 128) = 0;
+		*(sbyte*)((byte*)declaration + 129) = 0;
+		return declaration;
 	}
 
-	internal unsafe static void GetCameraMatrix(CCamera* A_0, CMatrix4x4* pOutMatrix)
+	internal unsafe static void GetCameraMatrix(CCamera* camera, CMatrix4x4* pOutMatrix)
 	{
-		CloneMatrix4x4(pOutMatrix, (CMatrix4x4*)((byte*)A_0 + 4028));
-	}
-
-	[SpecialName]
-	internal unsafe static SRotationKey* CopyRotationKey(SRotationKey* A_0, SRotationKey* b)
-	{
-		*(short*)A_0 = *(short*)b;
-		*(float*)((byte*)A_0 + 4) = *(float*)((byte*)b + 4);
-		*(float*)((byte*)A_0 + 8) = *(float*)((byte*)b + 8);
-		*(float*)((byte*)A_0 + 12) = *(float*)((byte*)b + 12);
-		*(float*)((byte*)A_0 + 16) = *(float*)((byte*)b + 16);
-		return A_0;
-	}
-
-	internal unsafe static SShaderConstant* GetShaderConstantPointer(SShaderConstant* A_0)
-	{
-		return A_0;
+		CloneMatrix4x4(pOutMatrix, (CMatrix4x4*)((byte*)camera + 4028));
 	}
 
 	[SpecialName]
-	internal unsafe static CShaderConstantEnumeration* CopyShaderConstantEnumeration(CShaderConstantEnumeration* A_0, CShaderConstantEnumeration* rRHS)
+	internal unsafe static SRotationKey* CopyRotationKey(SRotationKey* key, SRotationKey* rRHS)
 	{
-		return A_0;
+		*(short*)key = *(short*)rRHS;
+		*(float*)((byte*)key + 4) = *(float*)((byte*)rRHS + 4);
+		*(float*)((byte*)key + 8) = *(float*)((byte*)rRHS + 8);
+		*(float*)((byte*)key + 12) = *(float*)((byte*)rRHS + 12);
+		*(float*)((byte*)key + 16) = *(float*)((byte*)rRHS + 16);
+		return key;
 	}
 
-	internal unsafe static void SetMaterialTexture(CMaterial* A_0, uint Stage, ushort iTexture, [MarshalAs(UnmanagedType.U1)] bool Release)
+	internal unsafe static SShaderConstant* GetShaderConstantPointer(SShaderConstant* constant)
 	{
-		if (iTexture != *(ushort*)((byte*)A_0 + (int)(Stage * 2U) + 82))
+		return constant;
+	}
+
+	[SpecialName]
+	internal unsafe static CShaderConstantEnumeration* CopyShaderConstantEnumeration(CShaderConstantEnumeration* enumeration, CShaderConstantEnumeration* rRHS)
+	{
+		return enumeration;
+	}
+
+	internal unsafe static void SetMaterialTexture(CMaterial* material, uint Stage, ushort iTexture, [MarshalAs(UnmanagedType.U1)] bool Release)
+	{
+		if (iTexture != *(ushort*)((byte*)material + (int)(Stage * 2U) + 82))
 		{
-			ReleaseTexture((CTextureManager*)(*(int*)((byte*)A_0 + 8) + 220), *(ushort*)((byte*)A_0 + (int)(Stage * 2U) + 164));
-			*(short*)((byte*)A_0 + (int)(Stage * 2U) + 164) = 2000;
+			ReleaseTexture((CTextureManager*)(*(int*)((byte*)material + 8) + 220), *(ushort*)((byte*)material + (int)(Stage * 2U) + 164));
+			*(short*)((byte*)material + (int)(Stage * 2U) + 164) = 2000;
 		}
 		if (Release)
 		{
-			*(ushort*)((byte*)A_0 + (int)(Stage * 2U) + 164) = iTexture;
+			*(ushort*)((byte*)material + (int)(Stage * 2U) + 164) = iTexture;
 		}
-		*(ushort*)((byte*)A_0 + (int)(Stage * 2U) + 82) = iTexture;
+		*(ushort*)((byte*)material + (int)(Stage * 2U) + 82) = iTexture;
 		if (iTexture != 2000)
 		{
-			if (*(int*)((byte*)A_0 + 100) == 3)
+			if (*(int*)((byte*)material + 100) == 3)
 			{
-				*(int*)((byte*)A_0 + 100) = 5;
+				*(int*)((byte*)material + 100) = 5;
 			}
-			uint num = *(ushort*)((byte*)A_0 + 80);
-			uint num2;
-			if (Stage + 1 > num)
+			uint usedStages = *(ushort*)((byte*)material + 80);
+			uint stageCount;
+			if (Stage + 1 > usedStages)
 			{
-				num2 = Stage + 1;
+				stageCount = Stage + 1;
 			}
 			else
 			{
-				num2 = num;
+				stageCount = usedStages;
 			}
-			*(short*)((byte*)A_0 + 80) = (short)num2;
+			*(short*)((byte*)material + 80) = (short)stageCount;
 		}
 		else
 		{
 			if (Stage == 0U)
 			{
-				*(int*)((byte*)A_0 + 100) = 3;
+				*(int*)((byte*)material + 100) = 3;
 			}
-			ushort num = *(ushort*)((byte*)A_0 + 80);
-			if (Stage + 1 == num)
+			ushort usedStages = *(ushort*)((byte*)material + 80);
+			if (Stage + 1 == usedStages)
 			{
-				*(short*)((byte*)A_0 + 80) = (short)(num - 1);
+				*(short*)((byte*)material + 80) = (short)(usedStages - 1);
 			}
 		}
-		UpdateMaterialFlags(A_0);
+		UpdateMaterialFlags(material);
 	}
 
-	internal unsafe static void UpdateMaterialFlags(CMaterial* A_0)
+	internal unsafe static void UpdateMaterialFlags(CMaterial* material)
 	{
-		int num;
-		if (*(float*)((byte*)A_0 + 24) >= 0.9399999976158142)
+		int opaque;
+		if (*(float*)((byte*)material + 24) >= 0.9399999976158142)
 		{
-			num = 1;
+			opaque = 1;
 		}
 		else
 		{
-			num = 0;
+			opaque = 0;
 		}
-		*(sbyte*)((byte*)A_0 + 4) = (sbyte)num;
-		uint num2;
-		if (*(float*)((byte*)A_0 + 24) < 0.9399999976158142 && *(float*)((byte*)A_0 + 24) > 0.029999999329447746)
+		*(sbyte*)((byte*)material + 4) = (sbyte)opaque;
+		uint translucent;
+		if (*(float*)((byte*)material + 24) < 0.9399999976158142 && *(float*)((byte*)material + 24) > 0.029999999329447746)
 		{
-			num2 = 1;
+			translucent = 1;
 		}
 		else
 		{
-			num2 = 0;
+			translucent = 0;
 		}
-		*(sbyte*)((byte*)A_0 + 5) = (sbyte)num2;
-		num2 = 0;
-		if (0 < *(ushort*)((byte*)A_0 + 80))
+		*(sbyte*)((byte*)material + 5) = (sbyte)translucent;
+		uint stage = 0;
+		if (0 < *(ushort*)((byte*)material + 80))
 		{
-			ushort* texture = (ushort*)((byte*)A_0 + 82);
+			ushort* texture = (ushort*)((byte*)material + 82);
 			for (;;)
 			{
-				if (num2 != 0U && *(int*)((byte*)A_0 + 180) != 0)
+				if (stage != 0U && *(int*)((byte*)material + 180) != 0)
 				{
 					break;
 				}
-				uint num3 = ((*(sbyte*)((byte*)A_0 + 5) != 0 || IsTextureTranslucent((CTextureManager*)(*(int*)((byte*)A_0 + 8) + 220), *texture)) ? 1U : 0U);
-				*(sbyte*)((byte*)A_0 + 5) = (sbyte)num3;
-				num2 += 1U;
+				uint anyTranslucent = ((*(sbyte*)((byte*)material + 5) != 0 || IsTextureTranslucent((CTextureManager*)(*(int*)((byte*)material + 8) + 220), *texture)) ? 1U : 0U);
+				*(sbyte*)((byte*)material + 5) = (sbyte)anyTranslucent;
+				stage += 1U;
 				texture++;
-				if (num2 >= *(ushort*)((byte*)A_0 + 80))
+				if (stage >= *(ushort*)((byte*)material + 80))
 				{
 					break;
 				}
@@ -800,59 +744,59 @@ internal partial class Module1
 		}
 	}
 
-	internal unsafe static CMaterial* GetObjectAt(CObject* A_0, uint Index)
+	internal unsafe static CMaterial* GetObjectAt(CObject* obj, uint Index)
 	{
-		if (Index < *(ushort*)((byte*)A_0 + 116))
+		if (Index < *(ushort*)((byte*)obj + 116))
 		{
-			return (CMaterial*)((int)(Index * 184U) + *(int*)((byte*)A_0 + 112));
+			return (CMaterial*)((int)(Index * 184U) + *(int*)((byte*)obj + 112));
 		}
 		return null;
 	}
 
-	internal unsafe static void SetBackgroundColor(CUltimate3D* A_0, SColor32Bit Color)
+	internal unsafe static void SetBackgroundColor(CUltimate3D* engine, SColor32Bit Color)
 	{
-		SetClearColor(*(int*)((byte*)A_0 + 4), Color);
+		SetClearColor(*(int*)((byte*)engine + 4), Color);
 	}
 
-	internal unsafe static CObject* GetObjectByIndex(CUltimate3D* A_0, uint Index)
+	internal unsafe static CObject* GetObjectByIndex(CUltimate3D* engine, uint Index)
 	{
-		uint num;
+		uint index;
 		if (Index < 14999)
 		{
-			num = Index;
+			index = Index;
 		}
 		else
 		{
-			num = 14999U;
+			index = 14999U;
 		}
-		return (CObject*)(*(int*)((byte*)A_0 + (int)(num * 4U) + 56));
+		return (CObject*)(*(int*)((byte*)engine + (int)(index * 4U) + 56));
 	}
 
-	internal unsafe static CTerrain* GetTerrainByIndex(CUltimate3D* A_0, uint Index)
+	internal unsafe static CTerrain* GetTerrainByIndex(CUltimate3D* engine, uint Index)
 	{
-		uint num;
+		uint index;
 		if (Index < 99)
 		{
-			num = Index;
+			index = Index;
 		}
 		else
 		{
-			num = 99U;
+			index = 99U;
 		}
-		return (CTerrain*)(*(int*)((byte*)A_0 + (int)(num * 4U) + 60060));
+		return (CTerrain*)(*(int*)((byte*)engine + (int)(index * 4U) + 60060));
 	}
 
-	internal unsafe static CTextureManager* GetTextureManager(CUltimate3D* A_0)
+	internal unsafe static CTextureManager* GetTextureManager(CUltimate3D* engine)
 	{
-		return (CTextureManager*)(*(int*)((byte*)A_0 + 4) + 220);
+		return (CTextureManager*)(*(int*)((byte*)engine + 4) + 220);
 	}
 
-	internal unsafe static void ResetVegetationWindow(CVegetationCreator* A_0)
+	internal unsafe static void ResetVegetationWindow(CVegetationCreator* creator)
 	{
-		DestroyWindow((HWND__*)(*(int*)((byte*)A_0 + 65268)));
-		*(int*)((byte*)A_0 + 65268) = 0;
-		ReleaseUltimate3D((CUltimate3D*)A_0);
-		*(sbyte*)((byte*)A_0 + 65272) = 1;
+		DestroyWindow((HWND__*)(*(int*)((byte*)creator + 65268)));
+		*(int*)((byte*)creator + 65268) = 0;
+		ReleaseUltimate3D((CUltimate3D*)creator);
+		*(sbyte*)((byte*)creator + 65272) = 1;
 	}
 
 	internal unsafe static CVegetationCreator* CreateVegetationCreator(HWND__* hWnd)
@@ -882,9 +826,9 @@ internal partial class Module1
 		return creator;
 	}
 
-	internal unsafe static void RenderVegetationCreator(CVegetationCreator* A_0)
+	internal unsafe static void RenderVegetationCreator(CVegetationCreator* creator)
 	{
-		byte* creatorData = (byte*)A_0;
+		byte* creatorData = (byte*)creator;
 		tagPOINT cursor;
 		GetCursorPos(&cursor);
 		tagPOINT* storedCursor = (tagPOINT*)(creatorData + 65304);
@@ -909,17 +853,17 @@ internal partial class Module1
 		CCamera* camera = (CCamera*)(*(int*)(creatorData + 8));
 		SetCameraTransform(camera, &transformation);
 		SetPerspectiveFov(GetProjectionMatrix(camera), 0.7853982f, GetAspectRatio(camera), *distance * 0.01f, *distance * 10f);
-		RenderUltimate3D((CUltimate3D*)A_0, (C3DVector*)(*(int*)(creatorData + 60460)), *(uint*)(creatorData + 60464), (CMaterial*)(creatorData + 60500), *(float*)(creatorData + 60468), *(float*)(creatorData + 60472));
+		RenderUltimate3D((CUltimate3D*)creator, (C3DVector*)(*(int*)(creatorData + 60460)), *(uint*)(creatorData + 60464), (CMaterial*)(creatorData + 60500), *(float*)(creatorData + 60468), *(float*)(creatorData + 60472));
 	}
 
-	internal unsafe static void CreateTerrainWithVegetation(CVegetationCreator* A_0, sbyte* HeightMap, float TerrainHeight, float TileSize, ushort TileCountX, ushort TileCountY, [MarshalAs(UnmanagedType.U1)] bool BushesEnabled, uint nBush, sbyte* BushThicknessMap, sbyte* BushTexture, float BushWidth, float BushHeight, SColor32Bit Diffuse, SColor32Bit Emissive)
+	internal unsafe static void CreateTerrainWithVegetation(CVegetationCreator* creator, sbyte* HeightMap, float TerrainHeight, float TileSize, ushort TileCountX, ushort TileCountY, [MarshalAs(UnmanagedType.U1)] bool BushesEnabled, uint nBush, sbyte* BushThicknessMap, sbyte* BushTexture, float BushWidth, float BushHeight, SColor32Bit Diffuse, SColor32Bit Emissive)
 	{
-		byte* creatorData = (byte*)A_0;
-		RemoveTerrain((CUltimate3D*)A_0, 0);
-		ReleaseVegetation(A_0);
-		if (!CreateTerrain((CUltimate3D*)A_0, 0, HeightMap, TerrainHeight, TileSize, TileCountX, TileCountY))
+		byte* creatorData = (byte*)creator;
+		RemoveTerrain((CUltimate3D*)creator, 0);
+		ReleaseVegetation(creator);
+		if (!CreateTerrain((CUltimate3D*)creator, 0, HeightMap, TerrainHeight, TileSize, TileCountX, TileCountY))
 		{
-			ReportUnreadableFile(A_0, "height map", HeightMap);
+			ReportUnreadableFile(creator, "height map", HeightMap);
 			return;
 		}
 		float extentX = TileCountX * TileSize;
@@ -932,18 +876,18 @@ internal partial class Module1
 		{
 			return;
 		}
-		CTextureManager* textureManager = GetTextureManager((CUltimate3D*)A_0);
+		CTextureManager* textureManager = GetTextureManager((CUltimate3D*)creator);
 		ushort thicknessMap = LoadTexture(textureManager, BushThicknessMap);
 		if (thicknessMap == 2000)
 		{
-			ReportUnreadableFile(A_0, "bush thickness map", BushThicknessMap);
+			ReportUnreadableFile(creator, "bush thickness map", BushThicknessMap);
 			return;
 		}
 		ushort bushTexture = LoadTexture(textureManager, BushTexture);
 		if (bushTexture == 2000)
 		{
 			ReleaseTexture(textureManager, thicknessMap);
-			ReportUnreadableFile(A_0, "bush texture", BushTexture);
+			ReportUnreadableFile(creator, "bush texture", BushTexture);
 			return;
 		}
 		CMaterial* material = (CMaterial*)(creatorData + 60500);
@@ -953,15 +897,15 @@ internal partial class Module1
 		SetMaterialTexture(material, 0, bushTexture, true);
 		*(float*)(creatorData + 60468) = BushWidth;
 		*(float*)(creatorData + 60472) = BushHeight;
-		PlaceBushes(A_0, GetTexture(textureManager, thicknessMap), nBush, extentX, extentZ);
+		PlaceBushes(creator, GetTexture(textureManager, thicknessMap), nBush, extentX, extentZ);
 		ReleaseTexture(textureManager, thicknessMap);
 	}
 
-	internal unsafe static void PlaceBushes(CVegetationCreator* A_0, CTexture* pThicknessMap, uint nBush, float ExtentX, float ExtentZ)
+	internal unsafe static void PlaceBushes(CVegetationCreator* creator, CTexture* pThicknessMap, uint nBush, float ExtentX, float ExtentZ)
 	{
-		byte* creatorData = (byte*)A_0;
+		byte* creatorData = (byte*)creator;
 		byte* mapData = (byte*)pThicknessMap;
-		CTerrain* terrain = GetTerrainByIndex((CUltimate3D*)A_0, 0);
+		CTerrain* terrain = GetTerrainByIndex((CUltimate3D*)creator, 0);
 		C3DVector* bushes = (C3DVector*)AllocateBuffer(nBush * 12);
 		*(int*)(creatorData + 60460) = (int)bushes;
 		Random random = new Random();
@@ -981,19 +925,19 @@ internal partial class Module1
 		*(uint*)(creatorData + 60464) = placed;
 	}
 
-	internal unsafe static void ReleaseVegetation(CVegetationCreator* A_0)
+	internal unsafe static void ReleaseVegetation(CVegetationCreator* creator)
 	{
-		byte* creatorData = (byte*)A_0;
+		byte* creatorData = (byte*)creator;
 		SetMaterialTexture((CMaterial*)(creatorData + 60500), 0, 2000, false);
 		ReleaseVectorArray((C3DVector**)(creatorData + 60460));
 		*(uint*)(creatorData + 60464) = 0;
 	}
 
-	internal unsafe static void ReportUnreadableFile(CVegetationCreator* A_0, string What, sbyte* File)
+	internal unsafe static void ReportUnreadableFile(CVegetationCreator* creator, string What, sbyte* File)
 	{
 		sbyte* text = ToNativeString("The " + What + " file \"" + FromNativeString(File) + "\" can't be read.");
 		sbyte* caption = ToNativeString("Vegetation Creator");
-		MessageBox((HWND__*)(*(int*)((byte*)A_0 + 65268)), text, caption, 16U);
+		MessageBox((HWND__*)(*(int*)((byte*)creator + 65268)), text, caption, 16U);
 		ReleaseStringArray(&text);
 		ReleaseStringArray(&caption);
 	}
@@ -1009,70 +953,70 @@ internal partial class Module1
 
 	internal unsafe static void ReleaseVector2Array(D3DXVECTOR2** rpArray)
 	{
-		uint num = (uint)(*(int*)rpArray);
-		if (num != 0U)
+		uint pointer = (uint)(*(int*)rpArray);
+		if (pointer != 0U)
 		{
-			ReleaseBuffer((void*)num);
+			ReleaseBuffer((void*)pointer);
 			*(int*)rpArray = 0;
 		}
 	}
 
 	internal unsafe static void ReleaseUShortArray(ushort** rpArray)
 	{
-		uint num = (uint)(*(int*)rpArray);
-		if (num != 0U)
+		uint pointer = (uint)(*(int*)rpArray);
+		if (pointer != 0U)
 		{
-			ReleaseBuffer((void*)num);
+			ReleaseBuffer((void*)pointer);
 			*(int*)rpArray = 0;
 		}
 	}
 
 	internal unsafe static void ReleaseUShortPointerArray(ushort*** rpArray)
 	{
-		uint num = (uint)(*(int*)rpArray);
-		if (num != 0U)
+		uint pointer = (uint)(*(int*)rpArray);
+		if (pointer != 0U)
 		{
-			ReleaseBuffer((void*)num);
+			ReleaseBuffer((void*)pointer);
 			*(int*)rpArray = 0;
 		}
 	}
 
 	internal unsafe static void ReleaseVectorArray(C3DVector** rpArray)
 	{
-		uint num = (uint)(*(int*)rpArray);
-		if (num != 0U)
+		uint pointer = (uint)(*(int*)rpArray);
+		if (pointer != 0U)
 		{
-			ReleaseBuffer((void*)num);
+			ReleaseBuffer((void*)pointer);
 			*(int*)rpArray = 0;
 		}
 	}
 
-	internal unsafe static void EmptyUltimate3DUpdate(CUltimate3D* A_0)
+	internal unsafe static void EmptyUltimate3DUpdate(CUltimate3D* engine)
 	{
 	}
 
-	internal unsafe static void SetMouseButtonState(CVegetationCreator* A_0, [MarshalAs(UnmanagedType.U1)] bool Pressed, U3D_MOUSE_BUTTON MouseButton)
+	internal unsafe static void SetMouseButtonState(CVegetationCreator* creator, [MarshalAs(UnmanagedType.U1)] bool Pressed, U3D_MOUSE_BUTTON MouseButton)
 	{
-		*(bool*)((byte*)A_0 + (int)MouseButton + 65300) = Pressed;
-		GetCursorPos((tagPOINT*)((byte*)A_0 + 65304));
+		*(bool*)((byte*)creator + (int)MouseButton + 65300) = Pressed;
+		GetCursorPos((tagPOINT*)((byte*)creator + 65304));
 	}
 
 	internal unsafe static sbyte* ToNativeString(string StringIn)
 	{
-		int num = StringIn.Length;
-		sbyte* ptr = (sbyte*)AllocateBuffer((uint)(num + 1));
+		int length = StringIn.Length;
+		sbyte* text = (sbyte*)AllocateBuffer((uint)(length + 1));
 		int i = 0;
-		if (0 < num)
+		if (0 < length)
 		{
 			do
 			{
-				ptr[i] = (sbyte)StringIn[i];
+				text[i] = (sbyte)StringIn[i];
 				i++;
 			}
-			while (i < num);
+			while (i < length);
 		}
-		ptr[num] = 0;
-		return ptr;
+		text[length] = 0;
+		return text;
 	}
 
 	internal unsafe static string FromNativeString(sbyte* StringIn)
@@ -1082,27 +1026,27 @@ internal partial class Module1
 		{
 			return result;
 		}
-		ushort num = 0;
-		sbyte b = *StringIn;
-		if (b != 0)
+		ushort index = 0;
+		sbyte character = *StringIn;
+		if (character != 0)
 		{
 			do
 			{
-				result += (char)b;
-				num += 1;
-				b = StringIn[num];
+				result += (char)character;
+				index += 1;
+				character = StringIn[index];
 			}
-			while (b != 0);
+			while (character != 0);
 		}
 		return result;
 	}
 
 	internal unsafe static void ReleaseStringArray(sbyte** rpArray)
 	{
-		uint num = (uint)(*(int*)rpArray);
-		if (num != 0U)
+		uint pointer = (uint)(*(int*)rpArray);
+		if (pointer != 0U)
 		{
-			ReleaseBuffer((void*)num);
+			ReleaseBuffer((void*)pointer);
 			*(int*)rpArray = 0;
 		}
 	}

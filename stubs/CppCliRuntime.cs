@@ -42,14 +42,14 @@ internal static unsafe partial class Module1
 
     internal static void InitializeExitList() => ExitListLockInitialized = true;
 
-    internal static void StoreHandleValue(GcRootObject* A_0, object value)
+    internal static void StoreHandleValue(GcRootObject* root, object value)
     {
-        *(int*)A_0 = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToInt32();
+        *(int*)root = GCHandle.ToIntPtr(GCHandle.Alloc(value)).ToInt32();
     }
 
     internal static void InitializeDefaultAppDomain() => _initatexit_app_domain();
 
-    internal static void InitializeNativeModule(LanguageSupport* A_0)
+    internal static void InitializeNativeModule(LanguageSupport* languageSupport)
     {
         _initatexit_m();
         __native_startup_state = __enative_startup_state.__initialized;
