@@ -19,13 +19,10 @@ internal static partial class Module1
 
 	internal unsafe static void DestroyMaterial(CMaterial* material)
 	{
-		uint texture = (uint)(*(int*)((ulong)material + 180u));
-		if (texture == 0)
+		uint effect = (uint)(*(int*)((ulong)material + 180u));
+		if (effect != 0)
 		{
-		}
-		else
-		{
-			Module1.DestroyMaterialEffect(texture);
+			DestroyMaterialEffect(effect);
 		}
 	}
 
@@ -54,25 +51,19 @@ internal static partial class Module1
 		{
 			*(float*)((ulong)obj + 368u) = 0f;
 			*(float*)((ulong)obj + 284u) = DestinationFrame;
-			if (*(ushort*)((ulong)obj + 152u) == 0)
+			if (*(ushort*)((ulong)obj + 152u) != 0)
 			{
-			}
-			else
-			{
-				Module1.ResetBones((CBone*)(*(ushort*)((ulong)obj + 154u) * 208 + *(int*)((ulong)obj + 148u)));
+				ResetBones((CBone*)(*(ushort*)((ulong)obj + 154u) * 208 + *(int*)((ulong)obj + 148u)));
 			}
 		}
 		else
 		{
-			if (*(ushort*)((ulong)obj + 152u) == 0)
-			{
-			}
-			else
+			if (*(ushort*)((ulong)obj + 152u) != 0)
 			{
 				*(float*)((ulong)obj + 368u) = InterpolationTime;
 				*(float*)((ulong)obj + 372u) = DestinationFrame;
 				*(float*)((ulong)obj + 284u) = 0f;
-				Module1.StartBoneAnimation((CBone*)(*(ushort*)((ulong)obj + 154u) * 208 + *(int*)((ulong)obj + 148u)), DestinationFrame);
+				StartBoneAnimation((CBone*)(*(ushort*)((ulong)obj + 154u) * 208 + *(int*)((ulong)obj + 148u)), DestinationFrame);
 			}
 		}
 	}
@@ -82,7 +73,7 @@ internal static partial class Module1
 		uint buffer = (uint)(*(int*)rpArray);
 		if (buffer != 0)
 		{
-			Module1.ReleaseBuffer((void*)buffer);
+			ReleaseBuffer((void*)buffer);
 			*(int*)rpArray = 0;
 		}
 	}
@@ -186,7 +177,7 @@ internal static partial class Module1
 		uint buffer = (uint)(*(int*)rpArray);
 		if (buffer != 0)
 		{
-			Module1.ReleaseBuffer((void*)buffer);
+			ReleaseBuffer((void*)buffer);
 			*(int*)rpArray = 0;
 		}
 	}
@@ -196,7 +187,7 @@ internal static partial class Module1
 		uint buffer = (uint)(*(int*)rpArray);
 		if (buffer != 0)
 		{
-			Module1.ReleaseBuffer((void*)buffer);
+			ReleaseBuffer((void*)buffer);
 			*(int*)rpArray = 0;
 		}
 	}
@@ -252,12 +243,9 @@ internal static partial class Module1
 	internal unsafe static void DeletePostScreenShader(CPostScreenShader** rpPointer)
 	{
 		uint shader = (uint)(*(int*)rpPointer);
-		if (shader == 0)
+		if (shader != 0)
 		{
-		}
-		else
-		{
-			Module1.delete((void*)shader);
+			delete((void*)shader);
 			*(int*)rpPointer = 0;
 		}
 	}
@@ -266,7 +254,7 @@ internal static partial class Module1
 	{
 		if ((Flags & 1) != 0)
 		{
-			Module1.delete(shader);
+			delete(shader);
 		}
 		return shader;
 	}
@@ -315,30 +303,21 @@ internal static partial class Module1
 	internal unsafe static void DestroyPrimitiveGroup(CPrimitiveGroup* group)
 	{
 		uint buffer = (uint)(*(int*)((ulong)group + 132u));
-		if (buffer == 0)
+		if (buffer != 0)
 		{
-		}
-		else
-		{
-			Module1.ReleaseBuffer((void*)buffer);
+			ReleaseBuffer((void*)buffer);
 			*(int*)((ulong)group + 132u) = 0;
 		}
 		uint buffer2 = (uint)(*(int*)group);
-		if (buffer2 == 0)
+		if (buffer2 != 0)
 		{
-		}
-		else
-		{
-			Module1.ReleaseBuffer((void*)buffer2);
+			ReleaseBuffer((void*)buffer2);
 			*(int*)group = 0;
 		}
 		uint buffer3 = (uint)(*(int*)((ulong)group + 8u));
-		if (buffer3 == 0)
+		if (buffer3 != 0)
 		{
-		}
-		else
-		{
-			Module1.ReleaseBuffer((void*)buffer3);
+			ReleaseBuffer((void*)buffer3);
 			*(int*)((ulong)group + 8u) = 0;
 		}
 	}
@@ -348,7 +327,7 @@ internal static partial class Module1
 		uint buffer = (uint)(*(int*)rpArray);
 		if (buffer != 0)
 		{
-			Module1.ReleaseBuffer((void*)buffer);
+			ReleaseBuffer((void*)buffer);
 			*(int*)rpArray = 0;
 		}
 	}
@@ -358,7 +337,7 @@ internal static partial class Module1
 		uint buffer = (uint)(*(int*)rpArray);
 		if (buffer != 0)
 		{
-			Module1.ReleaseBuffer((void*)buffer);
+			ReleaseBuffer((void*)buffer);
 			*(int*)rpArray = 0;
 		}
 	}
@@ -366,47 +345,20 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool SceneNodesEqual(CSceneNode* node, CSceneNode* rRHS)
 	{
-		int equal;
-		if (*(ushort*)node == *(ushort*)rRHS)
-		{
-			equal = 1;
-		}
-		else
-		{
-			equal = 0;
-		}
-		return equal != 0;
+		return *(ushort*)node == *(ushort*)rRHS;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool ShadowReceiversEqual(CShadowReceiver* receiver, CShadowReceiver* rRHS)
 	{
-		int equal;
-		if ((*(ushort*)receiver == *(ushort*)rRHS && *((byte*)receiver + 20u) == *((byte*)rRHS + 20u) && *((byte*)receiver + 21u) == *((byte*)rRHS + 21u) && *((byte*)receiver + 22u) == *((byte*)rRHS + 22u) && *((byte*)receiver + 23u) == *((byte*)rRHS + 23u) && *((byte*)receiver + 24u) == *((byte*)rRHS + 24u) && *((byte*)receiver + 25u) == *((byte*)rRHS + 25u) && *((byte*)receiver + 26u) == *((byte*)rRHS + 26u) && *((byte*)receiver + 27u) == *((byte*)rRHS + 27u) && *((byte*)receiver + 28u) == *((byte*)rRHS + 28u) && *((byte*)receiver + 29u) == *((byte*)rRHS + 29u) && *((byte*)receiver + 30u) == *((byte*)rRHS + 30u) && *((byte*)receiver + 31u) == *((byte*)rRHS + 31u) && *((byte*)receiver + 32u) == *((byte*)rRHS + 32u) && *((byte*)receiver + 33u) == *((byte*)rRHS + 33u) && *((byte*)receiver + 34u) == *((byte*)rRHS + 34u) && *((byte*)receiver + 36u) == *((byte*)rRHS + 36u)) && *((byte*)receiver + 35u) == *((byte*)rRHS + 35u))
-		{
-			equal = 1;
-		}
-		else
-		{
-			equal = 0;
-		}
-		return equal != 0;
+		return (*(ushort*)receiver == *(ushort*)rRHS && *((byte*)receiver + 20u) == *((byte*)rRHS + 20u) && *((byte*)receiver + 21u) == *((byte*)rRHS + 21u) && *((byte*)receiver + 22u) == *((byte*)rRHS + 22u) && *((byte*)receiver + 23u) == *((byte*)rRHS + 23u) && *((byte*)receiver + 24u) == *((byte*)rRHS + 24u) && *((byte*)receiver + 25u) == *((byte*)rRHS + 25u) && *((byte*)receiver + 26u) == *((byte*)rRHS + 26u) && *((byte*)receiver + 27u) == *((byte*)rRHS + 27u) && *((byte*)receiver + 28u) == *((byte*)rRHS + 28u) && *((byte*)receiver + 29u) == *((byte*)rRHS + 29u) && *((byte*)receiver + 30u) == *((byte*)rRHS + 30u) && *((byte*)receiver + 31u) == *((byte*)rRHS + 31u) && *((byte*)receiver + 32u) == *((byte*)rRHS + 32u) && *((byte*)receiver + 33u) == *((byte*)rRHS + 33u) && *((byte*)receiver + 34u) == *((byte*)rRHS + 34u) && *((byte*)receiver + 36u) == *((byte*)rRHS + 36u)) && *((byte*)receiver + 35u) == *((byte*)rRHS + 35u);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool ReceivesShadowFromLight(CShadowReceiver* receiver, ushort iLightSource)
 	{
 		uint byteIndex = (uint)iLightSource >> 3;
-		int result;
-		if ((1 << iLightSource - (int)byteIndex * 8 & *((byte*)receiver + (int)byteIndex + 20)) == 0)
-		{
-			result = 0;
-		}
-		else
-		{
-			result = 1;
-		}
-		return result != 0;
+		return (1 << iLightSource - (int)byteIndex * 8 & *((byte*)receiver + (int)byteIndex + 20)) != 0;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
@@ -438,21 +390,15 @@ internal static partial class Module1
 	internal unsafe static void DestroyPrimitive(CPrimitive* primitive)
 	{
 		uint buffer = (uint)(*(int*)((ulong)primitive + 40u));
-		if (buffer == 0)
+		if (buffer != 0)
 		{
-		}
-		else
-		{
-			Module1.ReleaseBuffer((void*)buffer);
+			ReleaseBuffer((void*)buffer);
 			*(int*)((ulong)primitive + 40u) = 0;
 		}
 		uint buffer2 = (uint)(*(int*)((ulong)primitive + 48u));
-		if (buffer2 == 0)
+		if (buffer2 != 0)
 		{
-		}
-		else
-		{
-			Module1.ReleaseBuffer((void*)buffer2);
+			ReleaseBuffer((void*)buffer2);
 			*(int*)((ulong)primitive + 48u) = 0;
 		}
 	}
@@ -461,7 +407,7 @@ internal static partial class Module1
 	internal unsafe static bool MatchesPrimitive(CPrimitiveGroup* group, CPrimitive* rRHS)
 	{
 		int matches;
-		if (*(ushort*)((ulong)rRHS + 124u) == *(ushort*)((ulong)group + 88u) && *((byte*)rRHS + 127u) == *((byte*)group + 90u) && *((byte*)rRHS + 126u) == *((byte*)group + 91u) && Module1.ShadowReceiversEqual((CShadowReceiver*)((ulong)group + 92u), (CShadowReceiver*)rRHS) && *(float*)((ulong)rRHS + 56u) == *(float*)((ulong)group + 20u) && *(float*)((ulong)rRHS + 60u) == *(float*)((ulong)group + 24u) && *(float*)((ulong)rRHS + 64u) == *(float*)((ulong)group + 28u) && *(float*)((ulong)rRHS + 68u) == *(float*)((ulong)group + 32u) && *(float*)((ulong)rRHS + 104u) == *(float*)((ulong)group + 68u) && *(float*)((ulong)rRHS + 108u) == *(float*)((ulong)group + 72u) && *(float*)((ulong)rRHS + 112u) == *(float*)((ulong)group + 76u))
+		if (*(ushort*)((ulong)rRHS + 124u) == *(ushort*)((ulong)group + 88u) && *((byte*)rRHS + 127u) == *((byte*)group + 90u) && *((byte*)rRHS + 126u) == *((byte*)group + 91u) && ShadowReceiversEqual((CShadowReceiver*)((ulong)group + 92u), (CShadowReceiver*)rRHS) && *(float*)((ulong)rRHS + 56u) == *(float*)((ulong)group + 20u) && *(float*)((ulong)rRHS + 60u) == *(float*)((ulong)group + 24u) && *(float*)((ulong)rRHS + 64u) == *(float*)((ulong)group + 28u) && *(float*)((ulong)rRHS + 68u) == *(float*)((ulong)group + 32u) && *(float*)((ulong)rRHS + 104u) == *(float*)((ulong)group + 68u) && *(float*)((ulong)rRHS + 108u) == *(float*)((ulong)group + 72u) && *(float*)((ulong)rRHS + 112u) == *(float*)((ulong)group + 76u))
 		{
 			matches = ((*(float*)((ulong)rRHS + 116u) != *(float*)((ulong)group + 80u)) ? 0 : 1);
 		}
@@ -475,46 +421,19 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsTranslucent(CPrimitiveGroup* group)
 	{
-		int translucent;
-		if (!(0.9399999976158142 > *(float*)((ulong)group + 32u)) && !Module1.IsTextureTranslucent((CTextureManager*)(*(int*)((ulong)group + 16u) + 220u), *(ushort*)((ulong)group + 88u)))
-		{
-			translucent = 0;
-		}
-		else
-		{
-			translucent = 1;
-		}
-		return translucent != 0;
+		return 0.9399999976158142 > *(float*)((ulong)group + 32u) || IsTextureTranslucent((CTextureManager*)(*(int*)((ulong)group + 16u) + 220u), *(ushort*)((ulong)group + 88u));
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsOpaque(CPrimitiveGroup* group)
 	{
-		int opaque;
-		if (*(float*)((ulong)group + 32u) >= 0.9399999976158142)
-		{
-			opaque = 1;
-		}
-		else
-		{
-			opaque = 0;
-		}
-		return opaque != 0;
+		return *(float*)((ulong)group + 32u) >= 0.9399999976158142;
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool HasPrimaryFlag(CPrimitiveGroup* group)
 	{
-		int flag;
-		if (*((byte*)group + 90u) != 0)
-		{
-			flag = 1;
-		}
-		else
-		{
-			flag = 0;
-		}
-		return flag != 0;
+		return *((byte*)group + 90u) != 0;
 	}
 
 	internal unsafe static CShadowReceiver* GetShadowReceiver(CPrimitiveGroup* group)
@@ -525,16 +444,7 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool HasSecondaryFlag(CPrimitiveGroup* group)
 	{
-		int flag;
-		if (*((byte*)group + 91u) != 0)
-		{
-			flag = 1;
-		}
-		else
-		{
-			flag = 0;
-		}
-		return flag != 0;
+		return *((byte*)group + 91u) != 0;
 	}
 
 	internal unsafe static void DestroyPrimitiveManager(CPrimitiveManager* manager)
@@ -547,33 +457,24 @@ internal static partial class Module1
 			if (group != 0)
 			{
 				uint buffer = (uint)(*(int*)((ulong)group + 132u));
-				if (buffer == 0)
+				if (buffer != 0)
 				{
-				}
-				else
-				{
-					Module1.ReleaseBuffer((void*)buffer);
+					ReleaseBuffer((void*)buffer);
 					*(int*)((ulong)group + 132u) = 0;
 				}
 				uint buffer2 = (uint)(*(int*)group);
-				if (buffer2 == 0)
+				if (buffer2 != 0)
 				{
-				}
-				else
-				{
-					Module1.ReleaseBuffer((void*)buffer2);
+					ReleaseBuffer((void*)buffer2);
 					*(int*)group = 0;
 				}
 				uint buffer3 = (uint)(*(int*)((ulong)group + 8u));
-				if (buffer3 == 0)
+				if (buffer3 != 0)
 				{
-				}
-				else
-				{
-					Module1.ReleaseBuffer((void*)buffer3);
+					ReleaseBuffer((void*)buffer3);
 					*(int*)((ulong)group + 8u) = 0;
 				}
-				Module1.delete((void*)group);
+				delete((void*)group);
 				*(int*)groupSlot = 0;
 			}
 			groupSlot = (CPrimitiveManager*)((ulong)groupSlot + 4u);
@@ -588,24 +489,18 @@ internal static partial class Module1
 			if (primitive != 0)
 			{
 				uint buffer4 = (uint)(*(int*)((ulong)primitive + 40u));
-				if (buffer4 == 0)
+				if (buffer4 != 0)
 				{
-				}
-				else
-				{
-					Module1.ReleaseBuffer((void*)buffer4);
+					ReleaseBuffer((void*)buffer4);
 					*(int*)((ulong)primitive + 40u) = 0;
 				}
 				uint buffer5 = (uint)(*(int*)((ulong)primitive + 48u));
-				if (buffer5 == 0)
+				if (buffer5 != 0)
 				{
-				}
-				else
-				{
-					Module1.ReleaseBuffer((void*)buffer5);
+					ReleaseBuffer((void*)buffer5);
 					*(int*)((ulong)primitive + 48u) = 0;
 				}
-				Module1.delete((void*)primitive);
+				delete((void*)primitive);
 				*(int*)primitiveSlot = 0;
 			}
 			primitiveSlot = (CPrimitiveManager*)((ulong)primitiveSlot + 4u);
@@ -616,8 +511,8 @@ internal static partial class Module1
 
 	internal unsafe static ushort CreateWall(CPrimitiveManager* manager, C3DVector* rWallExpansion, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd)
 	{
-		ushort index = Module1.FindFreePrimitiveSlot(manager);
-		CPrimitive* memory = (CPrimitive*)Module1.@new(268u);
+		ushort index = FindFreePrimitiveSlot(manager);
+		CPrimitive* memory = (CPrimitive*)@new(268u);
 		bool constructed = false;
 		CPrimitive* primitive;
 		try
@@ -628,7 +523,7 @@ internal static partial class Module1
 			}
 			else
 			{
-				primitive = Module1.ConstructPrimitive(memory, rWallExpansion, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
+				primitive = ConstructPrimitive(memory, rWallExpansion, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
 			}
 			constructed = true;
 		}
@@ -636,18 +531,18 @@ internal static partial class Module1
 		{
 			if (!constructed)
 			{
-				Module1.delete(memory);
+				delete(memory);
 			}
 		}
 		*(int*)((ulong)index * 4u + (ulong)manager + 8u) = (int)primitive;
-		Module1.AddToRenderGroup(manager, index);
+		AddToRenderGroup(manager, index);
 		return index;
 	}
 
 	internal unsafe static ushort CreateFloor(CPrimitiveManager* manager, C2DVector* rFloorExpansion, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd)
 	{
-		ushort index = Module1.FindFreePrimitiveSlot(manager);
-		CPrimitive* memory = (CPrimitive*)Module1.@new(268u);
+		ushort index = FindFreePrimitiveSlot(manager);
+		CPrimitive* memory = (CPrimitive*)@new(268u);
 		bool constructed = false;
 		CPrimitive* primitive;
 		try
@@ -658,7 +553,7 @@ internal static partial class Module1
 			}
 			else
 			{
-				primitive = Module1.ConstructPrimitive(memory, rFloorExpansion, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
+				primitive = ConstructPrimitive(memory, rFloorExpansion, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
 			}
 			constructed = true;
 		}
@@ -666,18 +561,18 @@ internal static partial class Module1
 		{
 			if (!constructed)
 			{
-				Module1.delete(memory);
+				delete(memory);
 			}
 		}
 		*(int*)((ulong)index * 4u + (ulong)manager + 8u) = (int)primitive;
-		Module1.AddToRenderGroup(manager, index);
+		AddToRenderGroup(manager, index);
 		return index;
 	}
 
 	internal unsafe static ushort CreateCube(CPrimitiveManager* manager, C3DVector* rCubeDimensions, C3DVector* rCubeOrigin, ushort nUSubdivision, ushort nVSubdivision, ushort nWSubdivision, ushort iTexture, C3DVector TexCoordOrigin, C3DVector TexCoordEnd, [MarshalAs(UnmanagedType.U1)] bool TextureSidesIndividually)
 	{
-		ushort index = Module1.FindFreePrimitiveSlot(manager);
-		CPrimitive* memory = (CPrimitive*)Module1.@new(268u);
+		ushort index = FindFreePrimitiveSlot(manager);
+		CPrimitive* memory = (CPrimitive*)@new(268u);
 		bool constructed = false;
 		CPrimitive* primitive;
 		try
@@ -688,7 +583,7 @@ internal static partial class Module1
 			}
 			else
 			{
-				primitive = Module1.ConstructPrimitive(memory, rCubeDimensions, rCubeOrigin, nUSubdivision, nVSubdivision, nWSubdivision, iTexture, TexCoordOrigin, TexCoordEnd, TextureSidesIndividually);
+				primitive = ConstructPrimitive(memory, rCubeDimensions, rCubeOrigin, nUSubdivision, nVSubdivision, nWSubdivision, iTexture, TexCoordOrigin, TexCoordEnd, TextureSidesIndividually);
 			}
 			constructed = true;
 		}
@@ -696,18 +591,18 @@ internal static partial class Module1
 		{
 			if (!constructed)
 			{
-				Module1.delete(memory);
+				delete(memory);
 			}
 		}
 		*(int*)((ulong)index * 4u + (ulong)manager + 8u) = (int)primitive;
-		Module1.AddToRenderGroup(manager, index);
+		AddToRenderGroup(manager, index);
 		return index;
 	}
 
 	internal unsafe static ushort CreateBillboard(CPrimitiveManager* manager, C2DVector* rBillboardExpansion, float OriginOffsetU, float OriginOffsetV, ushort nUSubdivision, ushort nVSubdivision, ushort iTexture, C2DVector TexCoordOrigin, C2DVector TexCoordEnd)
 	{
-		ushort index = Module1.FindFreePrimitiveSlot(manager);
-		CPrimitive* memory = (CPrimitive*)Module1.@new(268u);
+		ushort index = FindFreePrimitiveSlot(manager);
+		CPrimitive* memory = (CPrimitive*)@new(268u);
 		bool constructed = false;
 		CPrimitive* primitive;
 		try
@@ -718,7 +613,7 @@ internal static partial class Module1
 			}
 			else
 			{
-				primitive = Module1.ConstructPrimitive(memory, rBillboardExpansion, OriginOffsetU, OriginOffsetV, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
+				primitive = ConstructPrimitive(memory, rBillboardExpansion, OriginOffsetU, OriginOffsetV, nUSubdivision, nVSubdivision, iTexture, TexCoordOrigin, TexCoordEnd);
 			}
 			constructed = true;
 		}
@@ -726,18 +621,18 @@ internal static partial class Module1
 		{
 			if (!constructed)
 			{
-				Module1.delete(memory);
+				delete(memory);
 			}
 		}
 		*(int*)((ulong)index * 4u + (ulong)manager + 8u) = (int)primitive;
-		Module1.AddToRenderGroup(manager, index);
+		AddToRenderGroup(manager, index);
 		return index;
 	}
 
 	internal unsafe static ushort CreateCustomPrimitive(CPrimitiveManager* manager, ushort nVertex, C3DVector* pVertexPosition, C2DVector* pVertexTexCoord)
 	{
-		ushort index = Module1.FindFreePrimitiveSlot(manager);
-		CPrimitive* memory = (CPrimitive*)Module1.@new(268u);
+		ushort index = FindFreePrimitiveSlot(manager);
+		CPrimitive* memory = (CPrimitive*)@new(268u);
 		bool constructed = false;
 		CPrimitive* primitive;
 		try
@@ -748,7 +643,7 @@ internal static partial class Module1
 			}
 			else
 			{
-				primitive = Module1.ConstructPrimitive(memory, nVertex, pVertexPosition, pVertexTexCoord);
+				primitive = ConstructPrimitive(memory, nVertex, pVertexPosition, pVertexTexCoord);
 			}
 			constructed = true;
 		}
@@ -756,42 +651,36 @@ internal static partial class Module1
 		{
 			if (!constructed)
 			{
-				Module1.delete(memory);
+				delete(memory);
 			}
 		}
 		*(int*)((ulong)index * 4u + (ulong)manager + 8u) = (int)primitive;
-		Module1.AddToRenderGroup(manager, index);
+		AddToRenderGroup(manager, index);
 		return index;
 	}
 
 	internal unsafe static void RefreshPrimitive(CPrimitiveManager* manager, ushort iPrimitive)
 	{
-		if (*(int*)((ulong)iPrimitive * 4u + (ulong)manager + 8u) == 0)
+		if (*(int*)((ulong)iPrimitive * 4u + (ulong)manager + 8u) != 0)
 		{
-		}
-		else
-		{
-			Module1.AddToRenderGroup(manager, iPrimitive);
+			AddToRenderGroup(manager, iPrimitive);
 		}
 	}
 
 	internal unsafe static void DeletePrimitive(CPrimitiveManager* manager, ushort iPrimitive)
 	{
-		Module1.RemoveFromRenderGroup(manager, iPrimitive);
+		RemoveFromRenderGroup(manager, iPrimitive);
 		int* slot = (int*)((ulong)iPrimitive * 4u + (ulong)manager + 8u);
-		Module1.DeletePrimitivePointer((CPrimitive**)slot);
+		DeletePrimitivePointer((CPrimitive**)slot);
 	}
 
 	internal unsafe static void DeletePrimitiveGroupPointer(CPrimitiveGroup** rpPointer)
 	{
 		uint group = (uint)(*(int*)rpPointer);
-		if (group == 0)
+		if (group != 0)
 		{
-		}
-		else
-		{
-			Module1.DestroyPrimitiveGroup((CPrimitiveGroup*)group);
-			Module1.delete((void*)group);
+			DestroyPrimitiveGroup((CPrimitiveGroup*)group);
+			delete((void*)group);
 			*(int*)rpPointer = 0;
 		}
 	}
@@ -799,40 +688,31 @@ internal static partial class Module1
 	internal unsafe static void DeletePrimitivePointer(CPrimitive** rpPointer)
 	{
 		uint primitive = (uint)(*(int*)rpPointer);
-		if (primitive == 0)
-		{
-		}
-		else
+		if (primitive != 0)
 		{
 			uint buffer = (uint)(*(int*)((ulong)primitive + 40u));
-			if (buffer == 0)
+			if (buffer != 0)
 			{
-			}
-			else
-			{
-				Module1.ReleaseBuffer((void*)buffer);
+				ReleaseBuffer((void*)buffer);
 				*(int*)((ulong)primitive + 40u) = 0;
 			}
 			uint buffer2 = (uint)(*(int*)((ulong)primitive + 48u));
-			if (buffer2 == 0)
+			if (buffer2 != 0)
 			{
-			}
-			else
-			{
-				Module1.ReleaseBuffer((void*)buffer2);
+				ReleaseBuffer((void*)buffer2);
 				*(int*)((ulong)primitive + 48u) = 0;
 			}
-			Module1.delete((void*)primitive);
+			delete((void*)primitive);
 			*(int*)rpPointer = 0;
 		}
 	}
 
 	internal unsafe static void* DisposePrimitiveGroup(CPrimitiveGroup* group, uint Flags)
 	{
-		Module1.DestroyPrimitiveGroup(group);
+		DestroyPrimitiveGroup(group);
 		if ((Flags & 1) != 0)
 		{
-			Module1.delete(group);
+			delete(group);
 		}
 		return group;
 	}
@@ -840,26 +720,20 @@ internal static partial class Module1
 	internal unsafe static void* DisposePrimitive(CPrimitive* primitive, uint Flags)
 	{
 		uint buffer = (uint)(*(int*)((ulong)primitive + 40u));
-		if (buffer == 0)
+		if (buffer != 0)
 		{
-		}
-		else
-		{
-			Module1.ReleaseBuffer((void*)buffer);
+			ReleaseBuffer((void*)buffer);
 			*(int*)((ulong)primitive + 40u) = 0;
 		}
 		uint buffer2 = (uint)(*(int*)((ulong)primitive + 48u));
-		if (buffer2 == 0)
+		if (buffer2 != 0)
 		{
-		}
-		else
-		{
-			Module1.ReleaseBuffer((void*)buffer2);
+			ReleaseBuffer((void*)buffer2);
 			*(int*)((ulong)primitive + 48u) = 0;
 		}
 		if ((Flags & 1) != 0)
 		{
-			Module1.delete(primitive);
+			delete(primitive);
 		}
 		return primitive;
 	}
@@ -867,16 +741,7 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsLightActive(CLightSource* light)
 	{
-		int active;
-		if (*((byte*)light + 133u) == 0)
-		{
-			active = 0;
-		}
-		else
-		{
-			active = 1;
-		}
-		return active != 0;
+		return *((byte*)light + 133u) != 0;
 	}
 
 	internal unsafe static D3DXPLANE* ConstructPlane(D3DXPLANE* plane, float a, float b, float c, float d)
@@ -909,34 +774,21 @@ internal static partial class Module1
 
 	internal unsafe static float GetColorChannel(SColor128Bit* color, U3D_COLOR_CHANNEL ColorChannel)
 	{
-		switch ((int)ColorChannel - 1)
+		switch (ColorChannel)
 		{
-		case 0:
+		case U3D_COLOR_CHANNEL.U3D_RED:
 			return *(float*)color;
-		case 1:
+		case U3D_COLOR_CHANNEL.U3D_GREEN:
 			return *(float*)((ulong)color + 4u);
-		case 2:
-		case 4:
-		case 5:
-		case 6:
-		case 8:
-		case 9:
-		case 10:
-		case 11:
-		case 12:
-		case 13:
-		case 14:
-			break;
-		case 3:
+		case U3D_COLOR_CHANNEL.U3D_BLUE:
 			return *(float*)((ulong)color + 8u);
-		case 7:
+		case U3D_COLOR_CHANNEL.U3D_ALPHA:
 			return *(float*)((ulong)color + 12u);
-		case 15:
+		case U3D_COLOR_CHANNEL.U3D_RGB_MEAN:
 			return (float)(((double)(*(float*)((ulong)color + 4u)) + *(float*)color + *(float*)((ulong)color + 8u)) * 0.3333333432674408);
 		default:
 			return 0f;
 		}
-		return 0f;
 	}
 
 	internal unsafe static void SampleTexture(SColor128Bit* pOut, SColor32Bit* pTexture, ushort Width, ushort Height, float X, float Y)

@@ -32,16 +32,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool IsEqual(C3DVector* vector, C3DVector* rRHS)
     {
-        bool result;
-        if (*(float*)vector == *(float*)rRHS && *(float*)((ulong)vector + 4UL) == *(float*)((ulong)rRHS + 4UL) && *(float*)((ulong)vector + 8UL) == *(float*)((ulong)rRHS + 8UL))
-        {
-            result = true;
-        }
-        else
-        {
-            result = false;
-        }
-        return result;
+        return *(float*)vector == *(float*)rRHS && *(float*)((ulong)vector + 4UL) == *(float*)((ulong)rRHS + 4UL) && *(float*)((ulong)vector + 8UL) == *(float*)((ulong)rRHS + 8UL);
     }
 
     internal static unsafe void SetTranslation(CMatrix4x4* matrix, float x, float y, float z)
@@ -115,25 +106,25 @@ internal partial class Module1
         uint objectAddress = (uint)(*(int*)((ulong)background + 12UL));
         if (objectAddress != 0u)
         {
-            CObject* firstObject = (CObject*)(void*)(ulong)objectAddress;
+            CObject* firstObject = (CObject*)objectAddress;
             DestroyObject(firstObject);
-            Module1.delete((void*)firstObject);
+            delete((void*)firstObject);
             *(int*)((ulong)background + 12UL) = 0;
         }
         objectAddress = (uint)(*(int*)((ulong)background + 16UL));
         if (objectAddress != 0u)
         {
-            CObject* secondObject = (CObject*)(void*)(ulong)objectAddress;
+            CObject* secondObject = (CObject*)objectAddress;
             DestroyObject(secondObject);
-            Module1.delete((void*)secondObject);
+            delete((void*)secondObject);
             *(int*)((ulong)background + 16UL) = 0;
         }
         lastObjectAddress = (uint)(*(int*)((ulong)background + 20UL));
         if (lastObjectAddress != 0u)
         {
-            CObject* thirdObject = (CObject*)(void*)(ulong)lastObjectAddress;
+            CObject* thirdObject = (CObject*)lastObjectAddress;
             DestroyObject(thirdObject);
-            Module1.delete((void*)thirdObject);
+            delete((void*)thirdObject);
             *(int*)((ulong)background + 20UL) = 0;
         }
     }
@@ -143,9 +134,9 @@ internal partial class Module1
         uint address = (uint)(*(int*)rpPointer);
         if (address != 0u)
         {
-            CObject* obj = (CObject*)(void*)(ulong)address;
+            CObject* obj = (CObject*)address;
             DestroyObject(obj);
-            Module1.delete((void*)obj);
+            delete((void*)obj);
             *(int*)rpPointer = 0;
         }
     }
@@ -155,7 +146,7 @@ internal partial class Module1
         DestroyObject(obj);
         if ((flags & 1u) != 0u)
         {
-            Module1.delete((void*)obj);
+            delete((void*)obj);
         }
         return (void*)obj;
     }
@@ -377,7 +368,7 @@ internal partial class Module1
             zNegative = 0;
         }
         *(float*)((ulong)quaternion + 8UL) = (float)((double)((float)Math.Sqrt((double)zClamped)) * 0.5 * (1.0 - (double)((float)zNegative) * 2.0));
-        Module1.Normalize(quaternion);
+        Normalize(quaternion);
         return quaternion;
     }
 
@@ -457,43 +448,43 @@ internal partial class Module1
         uint buffer1 = (uint)(*(int*)((ulong)bone + 184UL));
         if (buffer1 != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)buffer1);
+            ReleaseBuffer((void*)buffer1);
             *(int*)((ulong)bone + 184UL) = 0;
         }
         buffer2 = (uint)(*(int*)((ulong)bone + 192UL));
         if (buffer2 != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)buffer2);
+            ReleaseBuffer((void*)buffer2);
             *(int*)((ulong)bone + 192UL) = 0;
         }
         buffer3 = (uint)(*(int*)((ulong)bone + 200UL));
         if (buffer3 != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)buffer3);
+            ReleaseBuffer((void*)buffer3);
             *(int*)((ulong)bone + 200UL) = 0;
         }
         buffer4 = (uint)(*(int*)((ulong)bone + 4UL));
         if (buffer4 != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)buffer4);
+            ReleaseBuffer((void*)buffer4);
             *(int*)((ulong)bone + 4UL) = 0;
         }
         buffer5 = (uint)(*(int*)((ulong)bone + 20UL));
         if (buffer5 != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)buffer5);
+            ReleaseBuffer((void*)buffer5);
             *(int*)((ulong)bone + 20UL) = 0;
         }
         buffer6 = (uint)(*(int*)((ulong)bone + 160UL));
         if (buffer6 != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)buffer6);
+            ReleaseBuffer((void*)buffer6);
             *(int*)((ulong)bone + 160UL) = 0;
         }
         buffer7 = (uint)(*(int*)((ulong)bone + 164UL));
         if (buffer7 != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)buffer7);
+            ReleaseBuffer((void*)buffer7);
             *(int*)((ulong)bone + 164UL) = 0;
         }
     }
@@ -509,7 +500,7 @@ internal partial class Module1
             ushort childIndex = *(ushort*)((ulong)bone + 12UL);
             if (childIndex != 65535)
             {
-                Module1.ResetBones((CBone*)(ulong)(uint)(childIndex * 208 + *(int*)((ulong)bone + 8UL)));
+                ResetBones((CBone*)(ulong)(uint)(childIndex * 208 + *(int*)((ulong)bone + 8UL)));
             }
             ushort siblingIndex = *(ushort*)((ulong)bone + 14UL);
             if (siblingIndex == 65535)
@@ -525,7 +516,7 @@ internal partial class Module1
         uint address = (uint)(*(int*)rpArray);
         if (address != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)address);
+            ReleaseBuffer((void*)address);
             *(int*)rpArray = 0;
         }
     }
@@ -535,7 +526,7 @@ internal partial class Module1
         uint address = (uint)(*(int*)rpArray);
         if (address != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)address);
+            ReleaseBuffer((void*)address);
             *(int*)rpArray = 0;
         }
     }
@@ -545,7 +536,7 @@ internal partial class Module1
         uint address = (uint)(*(int*)rpArray);
         if (address != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)address);
+            ReleaseBuffer((void*)address);
             *(int*)rpArray = 0;
         }
     }
@@ -555,14 +546,14 @@ internal partial class Module1
         uint address = (uint)(*(int*)rpArray);
         if (address != 0u)
         {
-            Module1.ReleaseBuffer((void*)(ulong)address);
+            ReleaseBuffer((void*)address);
             *(int*)rpArray = 0;
         }
     }
 
     internal static float pow(float _X, int _Y)
     {
-        return (float)Module1.PowInt(_X, _Y);
+        return PowInt(_X, _Y);
     }
 
     internal static unsafe void SetRotationYawPitchRoll(CMatrix4x4* matrix, float Yaw, float Pitch, float Roll)
