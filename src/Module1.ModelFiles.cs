@@ -7,61 +7,61 @@ using Microsoft.VisualC;
 internal partial class Module1
 {
   [return: MarshalAs(UnmanagedType.U1)]
-  internal unsafe static bool HasBytesRemaining(CU3DFile* ptr, uint nBytes)
+  internal unsafe static bool HasBytesRemaining(CU3DFile* file, uint nBytes)
   {
     int result = 0;
-    if (*(byte*)((IntPtr)ptr + 24) != 0 && *(int*)ptr != 3 && (uint)(*(int*)((IntPtr)ptr + 20) + (int)nBytes) <= (uint)*(int*)((IntPtr)ptr + 12))
+    if (*(byte*)((byte*)file + 24) != 0 && *(int*)file != 3 && (uint)(*(int*)((byte*)file + 20) + (int)nBytes) <= (uint)*(int*)((byte*)file + 12))
       result = 1;
     return (byte)result != 0;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal unsafe static bool LoadAn8File(CAN8Loader* pThis, CU3DFile* pFile, sbyte* File)
+  internal unsafe static bool LoadAn8File(CAN8Loader* loader, CU3DFile* pFile, sbyte* File)
   {
-    *(int*)((IntPtr)pThis + 580) = (int)pFile;
+    *(int*)((byte*)loader + 580) = (int)pFile;
     bool result;
     do
-      result = ReadAN8Chunk(pThis, File);
+      result = ReadAN8Chunk(loader, File);
     while (HasBytesRemaining(pFile, 1U));
     return result;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal unsafe static bool Load3DSFile(C3DSLoader* pThis, _iobuf* pFile, sbyte* File)
+  internal unsafe static bool Load3DSFile(C3DSLoader* loader, _iobuf* pFile, sbyte* File)
   {
-    *(int*)((IntPtr)pThis + 68) = (int)pFile;
-    C3DSLoader* ptr = (C3DSLoader*)((IntPtr)pThis + 24);
+    *(int*)((byte*)loader + 68) = (int)pFile;
+    C3DSLoader* ptr = (C3DSLoader*)((byte*)loader + 24);
     bool result;
     do
-      result = Read3DSChunk(pThis, File);
+      result = Read3DSChunk(loader, File);
     while (ftell(pFile) < *(int*)ptr);
     return result;
   }
 
-  internal unsafe static S3DSBone* ToBoneRef(S3DSBone* p_left)
+  internal unsafe static S3DSBone* ToBoneRef(S3DSBone* bone)
   {
-    return p_left;
+    return bone;
   }
 
-  internal unsafe static CMatrix4x4* ConvertMatrix3x4To4x4(S3DSMatrix3x4* p_left, CMatrix4x4* result)
+  internal unsafe static CMatrix4x4* ConvertMatrix3x4To4x4(S3DSMatrix3x4* matrix, CMatrix4x4* result)
   {
     SetIdentityMatrix(result);
-    *(float*)((IntPtr)result + 44) = 0.0f;
-    *(float*)((IntPtr)result + 28) = 0.0f;
-    *(float*)((IntPtr)result + 12) = 0.0f;
-    *(float*)((IntPtr)result + 60) = 1f;
-    *(float*)result = *(float*)p_left;
-    *(float*)((IntPtr)result + 4) = *(float*)((IntPtr)p_left + 8);
-    *(float*)((IntPtr)result + 8) = *(float*)((IntPtr)p_left + 4);
-    *(float*)((IntPtr)result + 16) = *(float*)((IntPtr)p_left + 24);
-    *(float*)((IntPtr)result + 20) = *(float*)((IntPtr)p_left + 32);
-    *(float*)((IntPtr)result + 24) = *(float*)((IntPtr)p_left + 28);
-    *(float*)((IntPtr)result + 32) = *(float*)((IntPtr)p_left + 12);
-    *(float*)((IntPtr)result + 36) = *(float*)((IntPtr)p_left + 20);
-    *(float*)((IntPtr)result + 40) = *(float*)((IntPtr)p_left + 16);
-    *(float*)((IntPtr)result + 48) = *(float*)((IntPtr)p_left + 36);
-    *(float*)((IntPtr)result + 52) = *(float*)((IntPtr)p_left + 44);
-    *(float*)((IntPtr)result + 56) = *(float*)((IntPtr)p_left + 40);
+    *(float*)((byte*)result + 44) = 0.0f;
+    *(float*)((byte*)result + 28) = 0.0f;
+    *(float*)((byte*)result + 12) = 0.0f;
+    *(float*)((byte*)result + 60) = 1f;
+    *(float*)result = *(float*)matrix;
+    *(float*)((byte*)result + 4) = *(float*)((byte*)matrix + 8);
+    *(float*)((byte*)result + 8) = *(float*)((byte*)matrix + 4);
+    *(float*)((byte*)result + 16) = *(float*)((byte*)matrix + 24);
+    *(float*)((byte*)result + 20) = *(float*)((byte*)matrix + 32);
+    *(float*)((byte*)result + 24) = *(float*)((byte*)matrix + 28);
+    *(float*)((byte*)result + 32) = *(float*)((byte*)matrix + 12);
+    *(float*)((byte*)result + 36) = *(float*)((byte*)matrix + 20);
+    *(float*)((byte*)result + 40) = *(float*)((byte*)matrix + 16);
+    *(float*)((byte*)result + 48) = *(float*)((byte*)matrix + 36);
+    *(float*)((byte*)result + 52) = *(float*)((byte*)matrix + 44);
+    *(float*)((byte*)result + 56) = *(float*)((byte*)matrix + 40);
     return result;
   }
 
@@ -425,22 +425,22 @@ internal partial class Module1
     }
   }
 
-  internal unsafe static SAN8Material* ToAn8Material(SAN8Material* p_left)
+  internal unsafe static SAN8Material* ToAn8Material(SAN8Material* material)
   {
-    return p_left;
+    return material;
   }
 
-  internal unsafe static SXFrame* InitSXFrame(SXFrame* p_left)
+  internal unsafe static SXFrame* InitSXFrame(SXFrame* frame)
   {
-    SetIdentityMatrix((CMatrix4x4*)((IntPtr)p_left + 4));
-    SetIdentityMatrix((CMatrix4x4*)((IntPtr)p_left + 68));
-    return p_left;
+    SetIdentityMatrix((CMatrix4x4*)((byte*)frame + 4));
+    SetIdentityMatrix((CMatrix4x4*)((byte*)frame + 68));
+    return frame;
   }
 
-  internal unsafe static SXSkinWeight* InitSXSkinWeight(SXSkinWeight* p_left)
+  internal unsafe static SXSkinWeight* InitSXSkinWeight(SXSkinWeight* weight)
   {
-    SetIdentityMatrix((CMatrix4x4*)((IntPtr)p_left + 268));
-    return p_left;
+    SetIdentityMatrix((CMatrix4x4*)((byte*)weight + 268));
+    return weight;
   }
 
   internal unsafe static void FreeAN8Sequence(SAN8Sequence** rpArray)
@@ -473,148 +473,148 @@ internal partial class Module1
     return (float)Math.Atan2(_Y, _X);
   }
 
-  internal unsafe static ushort GetBoneKeyCount(CBone* p)
+  internal unsafe static ushort GetBoneKeyCount(CBone* bone)
   {
-    return *(ushort*)((IntPtr)p + 188);
+    return *(ushort*)((byte*)bone + 188);
   }
 
-  internal unsafe static ushort GetBoneScaleCount(CBone* p)
+  internal unsafe static ushort GetBoneScaleCount(CBone* bone)
   {
-    return *(ushort*)((IntPtr)p + 196);
+    return *(ushort*)((byte*)bone + 196);
   }
 
-  internal unsafe static ushort GetBoneRotationCount(CBone* p)
+  internal unsafe static ushort GetBoneRotationCount(CBone* bone)
   {
-    return *(ushort*)((IntPtr)p + 204);
+    return *(ushort*)((byte*)bone + 204);
   }
 
-  internal unsafe static SRotationKey* CopyRotationKey(CBone* p, SRotationKey* result, ushort Index)
+  internal unsafe static SRotationKey* CopyRotationKey(CBone* bone, SRotationKey* result, ushort Index)
   {
-    SRotationKey* sRotationKeyPtr = (SRotationKey*) ((int) Index * 20 + (int) *(int*) ((IntPtr) p + 192));
-    *(ushort*) result = *(ushort*) sRotationKeyPtr;
-    *(float*) ((IntPtr) result + 4) = *(float*) ((IntPtr) sRotationKeyPtr + 4);
-    *(float*) ((IntPtr) result + 4 + 4) = *(float*) ((IntPtr) sRotationKeyPtr + 4 + 4);
-    *(float*) ((IntPtr) result + 4 + 8) = *(float*) ((IntPtr) sRotationKeyPtr + 4 + 8);
-    *(float*) ((IntPtr) result + 4 + 12) = *(float*) ((IntPtr) sRotationKeyPtr + 4 + 12);
+    SRotationKey* key = (SRotationKey*) ((int) Index * 20 + (int) *(int*) ((byte*)bone + 192));
+    *(ushort*) result = *(ushort*) key;
+    *(float*) ((byte*)result + 4) = *(float*) ((byte*)key + 4);
+    *(float*) ((byte*)result + 4 + 4) = *(float*) ((byte*)key + 4 + 4);
+    *(float*) ((byte*)result + 4 + 8) = *(float*) ((byte*)key + 4 + 8);
+    *(float*) ((byte*)result + 4 + 12) = *(float*) ((byte*)key + 4 + 12);
     return result;
   }
 
-  internal unsafe static CEffect* GetMaterialEffect(CMaterial* p)
+  internal unsafe static CEffect* GetMaterialEffect(CMaterial* material)
   {
-    return *(CEffect**) ((IntPtr) p + 180);
+    return *(CEffect**) ((byte*)material + 180);
   }
 
-  internal unsafe static _D3DTEXTUREOP GetTextureOp(CMaterial* p, ushort iStage)
+  internal unsafe static _D3DTEXTUREOP GetTextureOp(CMaterial* material, ushort iStage)
   {
-    return (_D3DTEXTUREOP) (*(int*)((IntPtr)p + (int)iStage * 4 + 100));
+    return (_D3DTEXTUREOP) (*(int*)((byte*)material + (int)iStage * 4 + 100));
   }
 
-  internal unsafe static uint GetTextureArg(CMaterial* p, ushort iStage)
+  internal unsafe static uint GetTextureArg(CMaterial* material, ushort iStage)
   {
-    return (uint) *(int*) ((IntPtr) p + (int) iStage * 4 + 132);
+    return (uint) *(int*) ((byte*)material + (int) iStage * 4 + 132);
   }
 
-  internal unsafe static SCompressedNormal* ToCompressedNormal(SCompressedNormal* p_left)
+  internal unsafe static SCompressedNormal* ToCompressedNormal(SCompressedNormal* normal)
   {
-    return p_left;
+    return normal;
   }
 
-  internal unsafe static float GetObjectScale(CObject* p)
+  internal unsafe static float GetObjectScale(CObject* obj)
   {
-    return *(float*) ((IntPtr) p + 128);
+    return *(float*) ((byte*)obj + 128);
   }
 
-  internal unsafe static ushort GetObjectVertexCount(CObject* p)
+  internal unsafe static ushort GetObjectVertexCount(CObject* obj)
   {
-    return *(ushort*) ((IntPtr) p + 116);
+    return *(ushort*) ((byte*)obj + 116);
   }
 
-  internal unsafe static ushort GetObjectFaceCount(CObject* p)
+  internal unsafe static ushort GetObjectFaceCount(CObject* obj)
   {
-    return *(ushort*)((IntPtr) p + 124);
+    return *(ushort*)((byte*)obj + 124);
   }
 
-  internal unsafe static ushort GetObjectBoneCount(CObject* p)
+  internal unsafe static ushort GetObjectBoneCount(CObject* obj)
   {
-    return *(ushort*)((IntPtr) p + 160);
+    return *(ushort*)((byte*)obj + 160);
   }
 
-  internal unsafe static uint GetObjectFlags(CObject* p)
+  internal unsafe static uint GetObjectFlags(CObject* obj)
   {
-    return (uint) *(int*) ((IntPtr) p + 156);
+    return (uint) *(int*) ((byte*)obj + 156);
   }
 
-  internal unsafe static ushort GetObjectMaterialCount(CObject* p)
+  internal unsafe static ushort GetObjectMaterialCount(CObject* obj)
   {
-    return *(ushort*) ((IntPtr) p + 162);
+    return *(ushort*) ((byte*)obj + 162);
   }
 
-  internal unsafe static ushort GetObjectTextureCount(CObject* p)
+  internal unsafe static ushort GetObjectTextureCount(CObject* obj)
   {
-    return *(ushort*)((IntPtr) p + 152);
+    return *(ushort*)((byte*)obj + 152);
 
-  }
-
-  [return: MarshalAs(UnmanagedType.U1)]
-  internal unsafe static bool IsObjectHidden(CObject* p)
-  {
-    return *(byte*)((IntPtr) p + 376) != (byte) 0;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
-  internal unsafe static bool IsObjectLocked(CObject* p)
+  internal unsafe static bool IsObjectHidden(CObject* obj)
   {
-    return *(byte*)((IntPtr) p + 377) != (byte) 0;
+    return *(byte*)((byte*)obj + 376) != (byte) 0;
   }
 
-  internal unsafe static void FreeU3DHeader(SU3DHeader* rpPointer)
+  [return: MarshalAs(UnmanagedType.U1)]
+  internal unsafe static bool IsObjectLocked(CObject* obj)
   {
-    void* voidPointer = (void*) *(int*) ((IntPtr) rpPointer + 53);
+    return *(byte*)((byte*)obj + 377) != (byte) 0;
+  }
+
+  internal unsafe static void FreeU3DHeader(SU3DHeader* header)
+  {
+    void* voidPointer = (void*) *(int*) ((byte*)header + 53);
     if (voidPointer != null)
     {
       ReleaseBuffer(voidPointer);
-      *(int*) ((IntPtr) rpPointer + 53) = 0;
+      *(int*) ((byte*)header + 53) = 0;
     }
-    void* voidPointer2 = (void*) *(int*) ((IntPtr) rpPointer + 57);
+    void* voidPointer2 = (void*) *(int*) ((byte*)header + 57);
     if (voidPointer2 != null)
     {
       ReleaseBuffer(voidPointer2);
-      *(int*) ((IntPtr) rpPointer + 57) = 0;
+      *(int*) ((byte*)header + 57) = 0;
     }
   }
 
-  internal unsafe static void WriteU3DHeader(SU3DHeader* p, CU3DFile* pFile)
+  internal unsafe static void WriteU3DHeader(SU3DHeader* header, CU3DFile* pFile)
   {
-    WriteU3DFile(pFile, p, 53U);
-    ushort num = *(ushort*)((IntPtr)p + 25);
-    if (num > 1)
+    WriteU3DFile(pFile, header, 53U);
+    ushort count = *(ushort*)((byte*)header + 25);
+    if (count > 1)
     {
-      WriteU3DFile(pFile, (void*)*(int*)((IntPtr)p + 53), (uint)num * 4U - 4U);
-      WriteU3DFile(pFile, (void*)*(int*)((IntPtr)p + 57), (uint)*(ushort*)((IntPtr)p + 25) * 4U - 4U);
+      WriteU3DFile(pFile, (void*)*(int*)((byte*)header + 53), (uint)count * 4U - 4U);
+      WriteU3DFile(pFile, (void*)*(int*)((byte*)header + 57), (uint)*(ushort*)((byte*)header + 25) * 4U - 4U);
     }
   }
 
-  internal unsafe static void FreeU3DMesh(SU3DMesh* rpPointer)
+  internal unsafe static void FreeU3DMesh(SU3DMesh* mesh)
   {
-    void* voidPointer = (void*) *(int*) rpPointer;
+    void* voidPointer = (void*) *(int*) mesh;
     if (voidPointer != null)
     {
       ReleaseBuffer(voidPointer);
-      *(int*) rpPointer = 0;
+      *(int*) mesh = 0;
     }
-    void* voidPointer2 = (void*) *(int*) ((IntPtr) rpPointer + 48);
+    void* voidPointer2 = (void*) *(int*) ((byte*)mesh + 48);
     if (voidPointer2 != null)
     {
       ReleaseBuffer(voidPointer2);
-      *(int*) ((IntPtr) rpPointer + 48) = 0;
+      *(int*) ((byte*)mesh + 48) = 0;
     }
-    void* voidPointer3 = (void*) *(int*) ((IntPtr) rpPointer + 52);
+    void* voidPointer3 = (void*) *(int*) ((byte*)mesh + 52);
     if (voidPointer3 != null)
     {
       ReleaseBuffer(voidPointer3);
-      *(int*) ((IntPtr) rpPointer + 52) = 0;
+      *(int*) ((byte*)mesh + 52) = 0;
     }
-    SU3DMesh* ptr = (SU3DMesh*) ((IntPtr) rpPointer + 57);
+    SU3DMesh* ptr = (SU3DMesh*) ((byte*)mesh + 57);
     for (int index = 8; index > 0; index--)
     {
       void* voidPointer4 = (void*) *(int*) ptr;
@@ -623,101 +623,101 @@ internal partial class Module1
         ReleaseBuffer(voidPointer4);
         *(int*) ptr = 0;
       }
-      ptr = (SU3DMesh*) ((IntPtr) ptr + 4);
+      ptr = (SU3DMesh*) ((byte*)ptr + 4);
     }
-    void* voidPointer5 = (void*) *(int*) ((IntPtr) rpPointer + 89);
+    void* voidPointer5 = (void*) *(int*) ((byte*)mesh + 89);
     if (voidPointer5 != null)
     {
       ReleaseBuffer(voidPointer5);
-      *(int*) ((IntPtr) rpPointer + 89) = 0;
+      *(int*) ((byte*)mesh + 89) = 0;
     }
-    void* voidPointer6 = (void*) *(int*) ((IntPtr) rpPointer + 93);
+    void* voidPointer6 = (void*) *(int*) ((byte*)mesh + 93);
     if (voidPointer6 != null)
     {
       ReleaseBuffer(voidPointer6);
-      *(int*) ((IntPtr) rpPointer + 93) = 0;
+      *(int*) ((byte*)mesh + 93) = 0;
     }
-    void* voidPointer7 = (void*) *(int*) ((IntPtr) rpPointer + 99);
+    void* voidPointer7 = (void*) *(int*) ((byte*)mesh + 99);
     if (voidPointer7 != null)
     {
       ReleaseBuffer(voidPointer7);
-      *(int*) ((IntPtr) rpPointer + 99) = 0;
+      *(int*) ((byte*)mesh + 99) = 0;
     }
-    void* voidPointer8 = (void*) *(int*) ((IntPtr) rpPointer + 103);
+    void* voidPointer8 = (void*) *(int*) ((byte*)mesh + 103);
     if (voidPointer8 != null)
     {
       ReleaseBuffer(voidPointer8);
-      *(int*) ((IntPtr) rpPointer + 103) = 0;
+      *(int*) ((byte*)mesh + 103) = 0;
     }
-    void* voidPointer9 = (void*) *(int*) ((IntPtr) rpPointer + 40);
+    void* voidPointer9 = (void*) *(int*) ((byte*)mesh + 40);
     if (voidPointer9 != null)
     {
       ReleaseBuffer(voidPointer9);
-      *(int*) ((IntPtr) rpPointer + 40) = 0;
+      *(int*) ((byte*)mesh + 40) = 0;
     }
-    void* voidPointer10 = (void*) *(int*) ((IntPtr) rpPointer + 44);
+    void* voidPointer10 = (void*) *(int*) ((byte*)mesh + 44);
     if (voidPointer10 != null)
     {
       ReleaseBuffer(voidPointer10);
-      *(int*) ((IntPtr) rpPointer + 44) = 0;
+      *(int*) ((byte*)mesh + 44) = 0;
     }
   }
 
-  internal unsafe static void FreeU3DBone(SU3DBone* rpPointer)
+  internal unsafe static void FreeU3DBone(SU3DBone* bone)
   {
-    void* voidPointer = (void*) *(int*) rpPointer;
+    void* voidPointer = (void*) *(int*) bone;
     if (voidPointer != null)
     {
       ReleaseBuffer(voidPointer);
-      *(int*) rpPointer = 0;
+      *(int*) bone = 0;
     }
-    void* voidPointer2 = (void*) *(int*) ((IntPtr) rpPointer + 13);
+    void* voidPointer2 = (void*) *(int*) ((byte*)bone + 13);
     if (voidPointer2 != null)
     {
       ReleaseBuffer(voidPointer2);
-      *(int*) ((IntPtr) rpPointer + 13) = 0;
+      *(int*) ((byte*)bone + 13) = 0;
     }
-    void* voidPointer3 = (void*) *(int*) ((IntPtr) rpPointer + 17);
+    void* voidPointer3 = (void*) *(int*) ((byte*)bone + 17);
     if (voidPointer3 != null)
     {
       ReleaseBuffer(voidPointer3);
-      *(int*) ((IntPtr) rpPointer + 17) = 0;
+      *(int*) ((byte*)bone + 17) = 0;
     }
-    void* voidPointer4 = (void*) *(int*) ((IntPtr) rpPointer + 23);
+    void* voidPointer4 = (void*) *(int*) ((byte*)bone + 23);
     if (voidPointer4 != null)
     {
       ReleaseBuffer(voidPointer4);
-      *(int*) ((IntPtr) rpPointer + 23) = 0;
+      *(int*) ((byte*)bone + 23) = 0;
     }
-    void* voidPointer5 = (void*) *(int*) ((IntPtr) rpPointer + 35);
+    void* voidPointer5 = (void*) *(int*) ((byte*)bone + 35);
     if (voidPointer5 != null)
     {
       ReleaseBuffer(voidPointer5);
-      *(int*) ((IntPtr) rpPointer + 35) = 0;
+      *(int*) ((byte*)bone + 35) = 0;
     }
-    void* voidPointer6 = (void*) *(int*) ((IntPtr) rpPointer + 29);
+    void* voidPointer6 = (void*) *(int*) ((byte*)bone + 29);
     if (voidPointer6 != null)
     {
       ReleaseBuffer(voidPointer6);
-      *(int*) ((IntPtr) rpPointer + 29) = 0;
+      *(int*) ((byte*)bone + 29) = 0;
     }
   }
 
-  internal unsafe static void FreeU3DTexture(SU3DTexture* rpPointer)
+  internal unsafe static void FreeU3DTexture(SU3DTexture* texture)
   {
-    void* voidPointer = (void*) *(int*) ((IntPtr) rpPointer + 4);
+    void* voidPointer = (void*) *(int*) ((byte*)texture + 4);
     if (voidPointer != null)
     {
       ReleaseBuffer(voidPointer);
-      *(int*) ((IntPtr) rpPointer + 4) = 0;
+      *(int*) ((byte*)texture + 4) = 0;
     }
-    void* voidPointer2 = (void*) *(int*) ((IntPtr) rpPointer + 20);
+    void* voidPointer2 = (void*) *(int*) ((byte*)texture + 20);
     if (voidPointer2 != null)
     {
       ReleaseBuffer(voidPointer2);
-      *(int*) ((IntPtr) rpPointer + 20) = 0;
+      *(int*) ((byte*)texture + 20) = 0;
     }
-    SU3DTexture* ptr = (SU3DTexture*) ((IntPtr) rpPointer + 48);
+    SU3DTexture* ptr = (SU3DTexture*) ((byte*)texture + 48);
     for (int index = 6; index > 0; index--)
     {
       void* voidPointer3 = (void*) *(int*) ptr;
@@ -726,19 +726,19 @@ internal partial class Module1
         ReleaseBuffer(voidPointer3);
         *(int*) ptr = 0;
       }
-      ptr = (SU3DTexture*) ((IntPtr) ptr + 4);
+      ptr = (SU3DTexture*) ((byte*)ptr + 4);
     }
   }
 
-  internal unsafe static void FreeU3DMaterial(SU3DMaterial* rpPointer)
+  internal unsafe static void FreeU3DMaterial(SU3DMaterial* material)
   {
-    void* voidPointer = (void*) *(int*) rpPointer;
+    void* voidPointer = (void*) *(int*) material;
     if (voidPointer != null)
     {
       ReleaseBuffer(voidPointer);
-      *(int*) rpPointer = 0;
+      *(int*) material = 0;
     }
-    SU3DMaterial* ptr = (SU3DMaterial*) ((IntPtr) rpPointer + 139);
+    SU3DMaterial* ptr = (SU3DMaterial*) ((byte*)material + 139);
     for (int index = 8; index > 0; index--)
     {
       void* voidPointer2 = (void*) *(int*) ptr;
@@ -748,13 +748,13 @@ internal partial class Module1
         delete(voidPointer2);
         *(int*) ptr = 0;
       }
-      ptr = (SU3DMaterial*) ((IntPtr) ptr + 4);
+      ptr = (SU3DMaterial*) ((byte*)ptr + 4);
     }
-    void* voidPointer3 = (void*) *(int*) ((IntPtr) rpPointer + 171);
+    void* voidPointer3 = (void*) *(int*) ((byte*)material + 171);
     if (voidPointer3 != null)
     {
       delete(voidPointer3);
-      *(int*) ((IntPtr) rpPointer + 171) = 0;
+      *(int*) ((byte*)material + 171) = 0;
     }
   }
 
@@ -779,11 +779,11 @@ internal partial class Module1
     }
   }
 
-  internal unsafe static void* ReleaseU3DTexture(SU3DTexture* result, uint initialized)
+  internal unsafe static void* ReleaseU3DTexture(SU3DTexture* texture, uint flags)
   {
-    FreeU3DTexture(result);
-    if (((int) initialized & 1) != 0)
-      delete(result);
-    return result;
+    FreeU3DTexture(texture);
+    if (((int) flags & 1) != 0)
+      delete(texture);
+    return texture;
   }
 }

@@ -2,15 +2,6 @@ using System;
 
 
 internal partial class Module1 {
-	internal static unsafe CPlane* CopyPlane2(CPlane* plane, CPlane* rRHS) {
-		float* target = (float*)plane;
-		float* source = (float*)rRHS;
-		target[0] = source[0];
-		target[1] = source[1];
-		target[2] = source[2];
-		target[3] = source[3];
-		return plane;
-	}
 	internal static unsafe float DotPlaneVector(CPlane* plane, C3DVector* rRHS) {
 		float* p = (float*)plane;
 		float* v = (float*)rRHS;
