@@ -721,9 +721,9 @@ namespace VegetationCreator
 
         private void FNew_HelpButtonClicked(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            using(FHelp FHelpBoy = new FHelp())
+            using(FHelp HelpForm = new FHelp())
             {
-                FHelpBoy.ShowDialog();
+                HelpForm.ShowDialog();
             }
             e.Cancel = true;
         }
