@@ -1,4 +1,4 @@
-// Stand-in for the user32.dll calls on the jobs' paths that Mono lacks (DestroyWindow, GetCursorPos,
+// Stand-in for the user32.dll calls the program makes that Mono lacks (DestroyWindow, GetCursorPos,
 // MessageBoxA), done with Windows Forms on the window behind the handle.
 using System;
 using System.Drawing;
