@@ -9,10 +9,7 @@ internal partial class Module1
   [return: MarshalAs(UnmanagedType.U1)]
   internal unsafe static bool HasBytesRemaining(CU3DFile* file, uint nBytes)
   {
-    int result = 0;
-    if (*(byte*)((byte*)file + 24) != 0 && *(int*)file != 3 && (uint)(*(int*)((byte*)file + 20) + (int)nBytes) <= (uint)*(int*)((byte*)file + 12))
-      result = 1;
-    return (byte)result != 0;
+    return *((byte*)file + 24) != 0 && *(int*)file != 3 && (uint)(*(int*)((byte*)file + 20) + (int)nBytes) <= (uint)*(int*)((byte*)file + 12);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
@@ -558,13 +555,13 @@ internal partial class Module1
   [return: MarshalAs(UnmanagedType.U1)]
   internal unsafe static bool IsObjectHidden(CObject* obj)
   {
-    return *(byte*)((byte*)obj + 376) != (byte) 0;
+    return *((byte*)obj + 376) != 0;
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
   internal unsafe static bool IsObjectLocked(CObject* obj)
   {
-    return *(byte*)((byte*)obj + 377) != (byte) 0;
+    return *((byte*)obj + 377) != 0;
   }
 
   internal unsafe static void FreeU3DHeader(SU3DHeader* header)

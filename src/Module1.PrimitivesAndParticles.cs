@@ -286,18 +286,15 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool IsRoomVisible(CCamera* camera, ushort iRoom)
 	{
-		int visible;
 		CCamera* room = (CCamera*)((ulong)camera + (ulong)iRoom);
 		if (*((byte*)room + 26u) == 0)
 		{
 			if (*((byte*)room + 2026u) == 0)
 			{
-				visible = 0;
-				return visible != 0;
+				return false;
 			}
 		}
-		visible = 1;
-		return visible != 0;
+		return true;
 	}
 
 	internal unsafe static void DestroyPrimitiveGroup(CPrimitiveGroup* group)
@@ -364,17 +361,14 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool ReceivesShadowFromRoomObject(CShadowReceiver* receiver, short iRoomObject)
 	{
-		int result;
 		if (*((byte*)receiver + 33u) == 0 || *(ushort*)receiver != iRoomObject)
 		{
 			if (*((byte*)receiver + 34u) == 0)
 			{
-				result = 0;
-				return result != 0;
+				return false;
 			}
 		}
-		result = 1;
-		return result != 0;
+		return true;
 	}
 
 	internal unsafe static _D3DMATERIAL8* GetD3DMaterial(CMaterial* material)
@@ -406,16 +400,7 @@ internal static partial class Module1
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static bool MatchesPrimitive(CPrimitiveGroup* group, CPrimitive* rRHS)
 	{
-		int matches;
-		if (*(ushort*)((ulong)rRHS + 124u) == *(ushort*)((ulong)group + 88u) && *((byte*)rRHS + 127u) == *((byte*)group + 90u) && *((byte*)rRHS + 126u) == *((byte*)group + 91u) && ShadowReceiversEqual((CShadowReceiver*)((ulong)group + 92u), (CShadowReceiver*)rRHS) && *(float*)((ulong)rRHS + 56u) == *(float*)((ulong)group + 20u) && *(float*)((ulong)rRHS + 60u) == *(float*)((ulong)group + 24u) && *(float*)((ulong)rRHS + 64u) == *(float*)((ulong)group + 28u) && *(float*)((ulong)rRHS + 68u) == *(float*)((ulong)group + 32u) && *(float*)((ulong)rRHS + 104u) == *(float*)((ulong)group + 68u) && *(float*)((ulong)rRHS + 108u) == *(float*)((ulong)group + 72u) && *(float*)((ulong)rRHS + 112u) == *(float*)((ulong)group + 76u))
-		{
-			matches = ((*(float*)((ulong)rRHS + 116u) != *(float*)((ulong)group + 80u)) ? 0 : 1);
-		}
-		else
-		{
-			matches = 0;
-		}
-		return matches != 0;
+		return *(ushort*)((ulong)rRHS + 124u) == *(ushort*)((ulong)group + 88u) && *((byte*)rRHS + 127u) == *((byte*)group + 90u) && *((byte*)rRHS + 126u) == *((byte*)group + 91u) && ShadowReceiversEqual((CShadowReceiver*)((ulong)group + 92u), (CShadowReceiver*)rRHS) && *(float*)((ulong)rRHS + 56u) == *(float*)((ulong)group + 20u) && *(float*)((ulong)rRHS + 60u) == *(float*)((ulong)group + 24u) && *(float*)((ulong)rRHS + 64u) == *(float*)((ulong)group + 28u) && *(float*)((ulong)rRHS + 68u) == *(float*)((ulong)group + 32u) && *(float*)((ulong)rRHS + 104u) == *(float*)((ulong)group + 68u) && *(float*)((ulong)rRHS + 108u) == *(float*)((ulong)group + 72u) && *(float*)((ulong)rRHS + 112u) == *(float*)((ulong)group + 76u) && *(float*)((ulong)rRHS + 116u) == *(float*)((ulong)group + 80u);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
